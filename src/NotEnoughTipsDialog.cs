@@ -92,6 +92,7 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
         // Type resets on every show, so a video click before a Show method sets the type grants
         // nothing.
         _curType = NotEnoughType.None;
+        _btnVideo.interactable = true;
         _txtTitle.text = LanguageManager.Instance.GetValue(1015001);
         _txtBtnRecharge.text = LanguageManager.Instance.GetValue(1015004);
     }
@@ -183,9 +184,8 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
         _txtDetail.text = LanguageManager.Instance.GetValueToFormat(1015003, name);
         _txtBtnVideo.text = LanguageManager.Instance.GetValueToFormat(1015006);
 
-        // Sets Energy rather than NoEnergyEnterLevel, so a video click takes the energy-reward
-        // branch and the stored callback is not invoked from here.
-        _curType = NotEnoughType.Energy;
+        // A video click then runs the stored callback, which enters the level free.
+        _curType = NotEnoughType.NoEnergyEnterLevel;
     }
 
     public void HideByAnim()
@@ -277,7 +277,7 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
                 {
                     _videoClickHandle();
                 }
-                // Disables the video button after use; nothing shown here turns it back on.
+                // Disables the video button after use; AfterShow turns it back on.
                 _btnVideo.interactable = false;
 
                 HideByAnim();

@@ -153,6 +153,8 @@ public class OptionDialog : BaseDialog<OptionDialog>
         // last opening.
         _tempSelectLanguageType = LanguageManager.Instance.CurLanguageType;
         RefreshLanaguageUIShow();
+        _toggleMusic.isOn = PlayerPrefsTools.MusicSwitchIsOn;
+        _toggleSound.isOn = PlayerPrefsTools.SoundSwitchIsOn;
         if (YunBuAdManager.Instance.CanShowSwich("kefu"))
         {
             _btnAboutUs.gameObject.SetActive(true);

@@ -1,0 +1,6 @@
+/// <summary>
+/// About-us dialog; its content is not in this code, which only creates and opens it.
+/// </summary>
+public class AboutUsDialog : BaseDialog<AboutUsDialog>
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How many of one item the player holds.
+/// </summary>
+public class ItemData
+{
+    public int ItemId;
+    public int Count;
+}

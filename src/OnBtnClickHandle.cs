@@ -1,0 +1,4 @@
+/// <summary>
+/// 按钮点击与回调的委托
+/// </summary>
+public delegate void OnBtnClickHandle();

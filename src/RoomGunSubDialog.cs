@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Gun tab of the weapon room: lists every gun of the content and wires the room's buttons for the
+/// previewed one.
+/// </summary>
+public class RoomGunSubDialog : BaseSubDialog
+{
+    private Transform _content;
+    private List<GunComponet> _listGunComponets = new List<GunComponet>();
+    private int _curPriviewGunId = -1;
+
+    public int CurPriviewGunId
+    {
+        get { return _curPriviewGunId; }
+    }
+
+    public GunData CurPreviewGunData
+    {
+        get { return SaveDataManager.Instance.FindGunData(_curPriviewGunId); }
+    }
+
+    protected override void Init()
+    {
+        base.Init();
+        _content = _root.Find("Viewport/Content");
+    }
+
+    /// <summary>
+    /// Lists the guns, then previews the last previewed gun, or the gun in use after ResetPreviewId.
+    /// </summary>
+    public override void Show()
+    {
+        base.Show();
+        foreach (GunContent gunContent in ContentManager.Instance.DicGunContents.Values)
+        {
+            GunComponet com = new GunComponet(UIComType.GunComponet, _content);
+            com.SetVisble(true);
+            com.SetCom(gunContent.Id);
+            _listGunComponets.Add(com);
+        }
+        if (_curPriviewGunId == -1)
+        {
+            _curPriviewGunId = SaveDataManager.Instance.CurUseGunId;
+        }
+        BaseDialog<RoomDialog>.Instance.PreviewGun(_curPriviewGunId);
+    }
+
+    public override void Hide()
+    {
+        base.Hide();
+        for (int i = 0; i < _listGunComponets.Count; i++)
+        {
+            _listGunComponets[i].Recycle();
+        }
+        _listGunComponets.Clear();
+    }
+
+    public void ResetPreviewId()
+    {
+        _curPriviewGunId = -1;
+    }
+
+    public void PreviewGun(int gunId)
+    {
+        _curPriviewGunId = gunId;
+        for (int i = 0; i < _listGunComponets.Count; i++)
+        {
+            _listGunComponets[i].SetSelect(_listGunComponets[i].GunId == gunId);
+        }
+
+        GunData gunData = CurPreviewGunData;
+        bool equiped = gunId == SaveDataManager.Instance.CurUseGunId;
+        UiRoomInteractiveBtnInfo btnInfo = BaseDialog<RoomDialog>.Instance.InteractiveBtnInfo;
+        btnInfo.RemoveAllBtnHandle();
+        btnInfo.ResetInfo(gunData.Unlock, RoomSubDialogType.Gun);
+        btnInfo.UnlockTips.SetActive(gunData.CanUnlock);
+        btnInfo.TxtBtnUnlock.text = LanguageManager.Instance.GetValue(1009001);
+        btnInfo.TxtBtnUpgrade.text = LanguageManager.Instance.GetValue(1021003);
+        btnInfo.TxtBtnEquip.text = LanguageManager.Instance.GetValue(equiped ? 1021002 : 1021001);
+        btnInfo.BtnEquip.interactable = !equiped;
+
+        btnInfo.BtnUnlock.onClick.AddListener(() =>
+        {
+            BaseDialog<UnlockItemDialog>.Instance.ShowUnlockGunInfo(gunId, BaseDialog<RoomDialog>.Instance.RefreshPreviewGunInfo);
+        });
+        btnInfo.BtnEquip.onClick.AddListener(() =>
+        {
+            SaveDataManager.Instance.SetCurUseGun(gunId);
+            BaseDialog<RoomDialog>.Instance.RefreshPreviewGunInfo();
+        });
+        btnInfo.BtnUpgrade.onClick.AddListener(() =>
+        {
+            BaseDialog<UpgradeDialog>.Instance.Show(true, 0);
+        });
+    }
+
+    /// <summary>
+    /// Redraws every item's locked and in-use state.
+    /// </summary>
+    public void RefreshGunsInfo()
+    {
+        for (int i = 0; i < _listGunComponets.Count; i++)
+        {
+            _listGunComponets[i].RefreshState();
+        }
+    }
+}

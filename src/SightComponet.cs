@@ -1,0 +1,65 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One sight in the weapon room's list: icon, name, locked, equipped (on the previewed gun) and
+/// selected state; a click tries the sight on the previewed gun.
+/// </summary>
+public class SightComponet : BaseComponet
+{
+    private MultiImageButton _btn;
+    private Image _imgIcon;
+    private Text _txtName;
+    private GameObject _stateLocked;
+    private GameObject _stateEquiped;
+    private GameObject _stateSelect;
+    private int _sightId;
+
+    public SightComponet(UIComType comType, Transform parent) : base(comType, parent)
+    {
+    }
+
+    public int SightId
+    {
+        get { return _sightId; }
+    }
+
+    protected override void Init()
+    {
+        base.Init();
+        _btn = _comTran.GetComponent<MultiImageButton>();
+        _imgIcon = _comTran.Find("ImgIcon").GetComponent<Image>();
+        _txtName = _comTran.Find("TxtName").GetComponent<Text>();
+        _stateLocked = _comTran.Find("StateLocked").gameObject;
+        _stateEquiped = _comTran.Find("StateEquiped").gameObject;
+        _stateSelect = _comTran.Find("StateSelect").gameObject;
+        _btn.onClick.AddListener(() => { BaseDialog<RoomDialog>.Instance.PreviewSight(_sightId); });
+    }
+
+    /// <summary>
+    /// The icon is the sight's fragment item icon, as in the unlock dialog; the item is named after
+    /// the sight id so each item has its own path.
+    /// </summary>
+    public void SetCom(int sightId)
+    {
+        _sightId = sightId;
+        _comTran.name = sightId.ToString();
+        SightingContent content = UtilsTools.FindSightingContent(sightId);
+        _imgIcon.sprite = UtilsTools.LoadSprite(UtilsTools.FindItemContent(content.FragmentItemId).IconPath);
+        _txtName.text = LanguageManager.Instance.GetValue(content.NameId);
+        SetSelect(false);
+        RefreshState();
+    }
+
+    public void RefreshState()
+    {
+        GunData gunData = BaseDialog<RoomDialog>.Instance.CurPreviewGunData;
+        _stateLocked.SetActive(!SaveDataManager.Instance.FindSightData(_sightId).Unlock);
+        _stateEquiped.SetActive(gunData.HaveEuipSight && gunData.EquipSightId == _sightId);
+    }
+
+    public void SetSelect(bool isSelect)
+    {
+        _stateSelect.SetActive(isSelect);
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Weapon upgrade dialog; its content is not in this code, which only creates and opens it.
+/// </summary>
+public class UpgradeDialog : BaseDialog<UpgradeDialog>
+{
+}
