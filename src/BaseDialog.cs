@@ -22,7 +22,9 @@ public abstract class BaseDialog
     }
 
     /// <summary>
-    /// Instantiates the panel registered in UIContent under the canvas; it starts hidden.
+    /// Instantiates the panel registered in UIContent under the canvas; it starts hidden. PreLoad
+    /// runs later, from UIManager.Init, since UIContent registers the component paths after the
+    /// dialogs.
     /// </summary>
     public void CreateDialog(UIDialogType dialogType)
     {
@@ -33,7 +35,6 @@ public abstract class BaseDialog
         _panelTran = panel.transform;
         _isVisible = false;
         Init();
-        PreLoad();
     }
 
     public void Show()
@@ -117,7 +118,7 @@ public abstract class BaseDialog
     }
 
     /// <summary>
-    /// 预加载面板需要的复用组件，创建面板后执行一次
+    /// 预加载面板需要的复用组件，所有面板创建后执行一次
     /// </summary>
     public virtual void PreLoad()
     {

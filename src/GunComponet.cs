@@ -10,8 +10,8 @@ public class GunComponet : BaseComponet
     private MultiImageButton _btn;
     private Image _imgIcon;
     private Text _txtName;
-    private GameObject _stateLocked;
-    private GameObject _stateEquiped;
+    private Text _txtStateLocked;
+    private Text _txtStateEquiped;
     private GameObject _stateSelect;
     private int _gunId;
 
@@ -30,8 +30,8 @@ public class GunComponet : BaseComponet
         _btn = _comTran.GetComponent<MultiImageButton>();
         _imgIcon = _comTran.Find("ImgIcon").GetComponent<Image>();
         _txtName = _comTran.Find("TxtName").GetComponent<Text>();
-        _stateLocked = _comTran.Find("StateLocked").gameObject;
-        _stateEquiped = _comTran.Find("StateEquiped").gameObject;
+        _txtStateLocked = _comTran.Find("StateLocked").GetComponent<Text>();
+        _txtStateEquiped = _comTran.Find("StateEquiped").GetComponent<Text>();
         _stateSelect = _comTran.Find("StateSelect").gameObject;
         _btn.onClick.AddListener(() => { BaseDialog<RoomDialog>.Instance.PreviewGun(_gunId); });
     }
@@ -46,14 +46,16 @@ public class GunComponet : BaseComponet
         GunContent gunContent = UtilsTools.FindGunContent(gunId);
         _imgIcon.sprite = UtilsTools.LoadSprite(gunContent.ExhibitionIcon);
         _txtName.text = LanguageManager.Instance.GetValue(gunContent.NameId);
+        _txtStateLocked.text = LanguageManager.Instance.GetValue(1021004);
+        _txtStateEquiped.text = LanguageManager.Instance.GetValue(1021002);
         SetSelect(false);
         RefreshState();
     }
 
     public void RefreshState()
     {
-        _stateLocked.SetActive(!SaveDataManager.Instance.FindGunData(_gunId).Unlock);
-        _stateEquiped.SetActive(_gunId == SaveDataManager.Instance.CurUseGunId);
+        _txtStateLocked.gameObject.SetActive(!SaveDataManager.Instance.FindGunData(_gunId).Unlock);
+        _txtStateEquiped.gameObject.SetActive(_gunId == SaveDataManager.Instance.CurUseGunId);
     }
 
     public void SetSelect(bool isSelect)

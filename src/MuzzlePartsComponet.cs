@@ -10,8 +10,8 @@ public class MuzzlePartsComponet : BaseComponet
     private MultiImageButton _btn;
     private Image _imgIcon;
     private Text _txtName;
-    private GameObject _stateLocked;
-    private GameObject _stateEquiped;
+    private Text _txtStateLocked;
+    private Text _txtStateEquiped;
     private GameObject _stateSelect;
     private int _muzzlePartsId;
 
@@ -30,8 +30,8 @@ public class MuzzlePartsComponet : BaseComponet
         _btn = _comTran.GetComponent<MultiImageButton>();
         _imgIcon = _comTran.Find("ImgIcon").GetComponent<Image>();
         _txtName = _comTran.Find("TxtName").GetComponent<Text>();
-        _stateLocked = _comTran.Find("StateLocked").gameObject;
-        _stateEquiped = _comTran.Find("StateEquiped").gameObject;
+        _txtStateLocked = _comTran.Find("StateLocked").GetComponent<Text>();
+        _txtStateEquiped = _comTran.Find("StateEquiped").GetComponent<Text>();
         _stateSelect = _comTran.Find("StateSelect").gameObject;
         _btn.onClick.AddListener(() => { BaseDialog<RoomDialog>.Instance.PreviewMuzzleParts(_muzzlePartsId); });
     }
@@ -47,6 +47,8 @@ public class MuzzlePartsComponet : BaseComponet
         MuzzlePartsContent content = UtilsTools.FindMuzzlePartsContent(muzzlePartsId);
         _imgIcon.sprite = UtilsTools.LoadSprite(UtilsTools.FindItemContent(content.FragmentItemId).IconPath);
         _txtName.text = LanguageManager.Instance.GetValue(content.NameId);
+        _txtStateLocked.text = LanguageManager.Instance.GetValue(1021004);
+        _txtStateEquiped.text = LanguageManager.Instance.GetValue(1021002);
         SetSelect(false);
         RefreshState();
     }
@@ -54,8 +56,8 @@ public class MuzzlePartsComponet : BaseComponet
     public void RefreshState()
     {
         GunData gunData = BaseDialog<RoomDialog>.Instance.CurPreviewGunData;
-        _stateLocked.SetActive(!SaveDataManager.Instance.FindMuzzlePartsData(_muzzlePartsId).Unlock);
-        _stateEquiped.SetActive(gunData.HaveEquipMuzzleParts && gunData.EquipMuzzlePartsId == _muzzlePartsId);
+        _txtStateLocked.gameObject.SetActive(!SaveDataManager.Instance.FindMuzzlePartsData(_muzzlePartsId).Unlock);
+        _txtStateEquiped.gameObject.SetActive(gunData.HaveEquipMuzzleParts && gunData.EquipMuzzlePartsId == _muzzlePartsId);
     }
 
     public void SetSelect(bool isSelect)

@@ -10,8 +10,8 @@ public class SightComponet : BaseComponet
     private MultiImageButton _btn;
     private Image _imgIcon;
     private Text _txtName;
-    private GameObject _stateLocked;
-    private GameObject _stateEquiped;
+    private Text _txtStateLocked;
+    private Text _txtStateEquiped;
     private GameObject _stateSelect;
     private int _sightId;
 
@@ -30,8 +30,8 @@ public class SightComponet : BaseComponet
         _btn = _comTran.GetComponent<MultiImageButton>();
         _imgIcon = _comTran.Find("ImgIcon").GetComponent<Image>();
         _txtName = _comTran.Find("TxtName").GetComponent<Text>();
-        _stateLocked = _comTran.Find("StateLocked").gameObject;
-        _stateEquiped = _comTran.Find("StateEquiped").gameObject;
+        _txtStateLocked = _comTran.Find("StateLocked").GetComponent<Text>();
+        _txtStateEquiped = _comTran.Find("StateEquiped").GetComponent<Text>();
         _stateSelect = _comTran.Find("StateSelect").gameObject;
         _btn.onClick.AddListener(() => { BaseDialog<RoomDialog>.Instance.PreviewSight(_sightId); });
     }
@@ -47,6 +47,8 @@ public class SightComponet : BaseComponet
         SightingContent content = UtilsTools.FindSightingContent(sightId);
         _imgIcon.sprite = UtilsTools.LoadSprite(UtilsTools.FindItemContent(content.FragmentItemId).IconPath);
         _txtName.text = LanguageManager.Instance.GetValue(content.NameId);
+        _txtStateLocked.text = LanguageManager.Instance.GetValue(1021004);
+        _txtStateEquiped.text = LanguageManager.Instance.GetValue(1021002);
         SetSelect(false);
         RefreshState();
     }
@@ -54,8 +56,8 @@ public class SightComponet : BaseComponet
     public void RefreshState()
     {
         GunData gunData = BaseDialog<RoomDialog>.Instance.CurPreviewGunData;
-        _stateLocked.SetActive(!SaveDataManager.Instance.FindSightData(_sightId).Unlock);
-        _stateEquiped.SetActive(gunData.HaveEuipSight && gunData.EquipSightId == _sightId);
+        _txtStateLocked.gameObject.SetActive(!SaveDataManager.Instance.FindSightData(_sightId).Unlock);
+        _txtStateEquiped.gameObject.SetActive(gunData.HaveEuipSight && gunData.EquipSightId == _sightId);
     }
 
     public void SetSelect(bool isSelect)

@@ -35,6 +35,10 @@ public class UIManager : BaseSinglton<UIManager>
     public void Init()
     {
         UIContent.Instance.Init();
+        for (int i = 0; i < _listDialogs.Count; i++)
+        {
+            _listDialogs[i].PreLoad();
+        }
     }
 
     public void AddDialogToDic(BaseDialog dialog)

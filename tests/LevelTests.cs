@@ -1,0 +1,187 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The level select opened from the main menu, entering a level, its HUD and the pause window.
+/// </summary>
+public class LevelTests
+{
+    private const string ITEMS = "SelectLevelPanel/LevelItemsList/Viewport/Content/";
+    private const string INFO = "SelectLevelPanel/LevelInfo/";
+    private const string PAUSE = "PauseWindowPanel/BottomMenu/";
+    private const string SURE = "MakeSureWindowPanel/Window/BtnSure";
+
+    private static void OpenSelectLevel()
+    {
+        TestGame.Click("MainMenuPanel/BtnStart");
+        TestGame.Wait(0.5f);
+    }
+
+    /// <summary> Level ids of the items shown, and the number of items the list holds. </summary>
+    private static string ItemsInView(out int itemCount)
+    {
+        Transform content = TestGame.Find(ITEMS.TrimEnd('/'));
+        itemCount = content.childCount;
+        return string.Join(",", Enumerable.Range(0, itemCount).Select(content.GetChild)
+            .Where(x => x.gameObject.activeSelf).Select(x => x.name).OrderBy(x => x));
+    }
+
+    private static bool Active(string path)
+    {
+        return TestGame.Find(path).gameObject.activeInHierarchy;
+    }
+
+    private static bool Interactable(string path)
+    {
+        return TestGame.Find(path).GetComponent<Selectable>().interactable;
+    }
+
+    private static void EnterFirstLevel()
+    {
+        TestGame.Start();
+        OpenSelectLevel();
+        TestGame.Click(INFO + "ButtonList/BtnStart");
+    }
+
+    [Fact]
+    public void FirstShowSelectsFirstOpenLevelAndShowsAgainAfterHide()
+    {
+        TestGame.Start();
+        SaveDataManager.Instance.SettleLevel(true, 4001);
+        int count;
+        for (int i = 0; i < 2; i++)
+        {
+            OpenSelectLevel();
+            Assert.Equal(4002, SelectLevelDialog.Instance.CurSelectLevelData.LevelId);
+            Assert.Equal(LanguageManager.Instance.GetValue(1106002), TestGame.Find(INFO + "TxtTitle").GetComponent<Text>().text);
+            // The camera is on level 4002's point; the point of 4004 is out of view.
+            Assert.Equal("4001,4002,4003", ItemsInView(out count));
+            Assert.True(Active(ITEMS + "4002/StateSelect") && !Active(ITEMS + "4001/StateSelect"));
+            Assert.True(Active(ITEMS + "4001/StateFinished") && Active(ITEMS + "4003/StateLocked"));
+            Assert.False(Interactable(ITEMS + "4003"));
+            Assert.True(SelectLevelDialog.Instance.LevelItemHadPlayIn);
+            TestGame.Click("SelectLevelPanel/TopMenu/BtnBack");
+            Assert.True(MainMenuDialog.Instance.IsVisble);
+        }
+    }
+
+    [Fact]
+    public void DraggingMovesItemsInAndOutOfViewThroughThePool()
+    {
+        TestGame.Start();
+        OpenSelectLevel();
+        int count;
+        Assert.Equal("4001,4002,4003", ItemsInView(out count));
+        TestGame.Drag("SelectLevelPanel/LevelItemsList", -720, 0);
+        Assert.Equal("4002,4003,4004", ItemsInView(out count));
+        Assert.Equal(3, count);
+        TestGame.Drag("SelectLevelPanel/LevelItemsList", -540, 0);
+        Assert.Equal("4004,4005", ItemsInView(out count));
+        Assert.Equal(3, count);
+        Assert.True(TestGame.Find(ITEMS + "4004").localPosition.x < 0 && TestGame.Find(ITEMS + "4005").localPosition.x > 0);
+        TestGame.Drag("SelectLevelPanel/LevelItemsList", 1260, 0);
+        Assert.Equal("4001,4002,4003", ItemsInView(out count));
+    }
+
+    [Fact]
+    public void LevelsNeedingAHigherLevelOrAnotherGunTypeCannotBeEntered()
+    {
+        TestGame.Start();
+        SaveDataManager.Instance.GetLevelDataList().ForEach(x => x.Unlock = true);
+        OpenSelectLevel();
+        TestGame.Click(ITEMS + "4003");
+        Assert.Equal(4003, SelectLevelDialog.Instance.CurSelectLevelData.LevelId);
+        Assert.False(Interactable(INFO + "ButtonList/BtnStart") || Interactable(INFO + "ButtonList/BtnVideo"));
+        Assert.False(Interactable("SelectLevelPanel/GunSelectSubDialog/GunList/1001"));
+        TestGame.Click(ITEMS + "4002");
+        Assert.True(Interactable(INFO + "ButtonList/BtnStart") && Interactable(INFO + "ButtonList/BtnVideo"));
+        TestGame.Drag("SelectLevelPanel/LevelItemsList", -900, 0);
+        TestGame.Click(ITEMS + "4004");
+        Assert.False(Interactable(INFO + "ButtonList/BtnStart") || Interactable(INFO + "ButtonList/BtnVideo"));
+        Assert.True(Active(INFO + "TxtPlayerLv"));
+    }
+
+    [Fact]
+    public void StartSpendsEnergyAndShortEnergyOffersAFreeEntryByVideo()
+    {
+        EnterFirstLevel();
+        Assert.Equal(4, SaveDataManager.Instance.Energy);
+        Assert.True(GameDialog.Instance.IsVisble && !SelectLevelDialog.Instance.IsVisble);
+        Assert.True(Active("GamePanel/FrontSight") && !Active("GamePanel/Sighting"));
+
+        // Twice: the video button of a later tips dialog works again.
+        for (int i = 0; i < 2; i++)
+        {
+            TestGame.Start();
+            SaveDataManager.Instance.CutEnergy(5);
+            SaveDataManager.Instance.EquipSight(1001, 2001);
+            OpenSelectLevel();
+            TestGame.Click(INFO + "ButtonList/BtnStart");
+            Assert.True(NotEnoughTipsDialog.Instance.IsVisble && !GameDialog.Instance.IsVisble);
+            TestGame.Click("NotEnoughTipsWindowPanel/Window/BtnVideo");
+            TestGame.Wait(1);
+            Assert.True(GameDialog.Instance.IsVisble && !NotEnoughTipsDialog.Instance.IsVisble);
+            Assert.Equal(0, SaveDataManager.Instance.Energy);
+            Assert.True(Active("GamePanel/Sighting") && !Active("GamePanel/FrontSight"));
+        }
+    }
+
+    [Fact]
+    public void PauseRestartsUntilNoneAreLeftAndGiveUpReturnsToTheMainMenu()
+    {
+        EnterFirstLevel();
+        TestGame.Click("GamePanel/BtnPause");
+        Assert.True(PauseDialog.Instance.IsVisble);
+        Assert.Equal(0, Time.timeScale);
+        TestGame.Click(PAUSE + "BtnNext");
+        TestGame.Wait(1);
+        Assert.False(PauseDialog.Instance.IsVisble);
+        Assert.Equal(1, Time.timeScale);
+
+        int times;
+        for (int left = 2; left > 0; left--)
+        {
+            TestGame.Click("GamePanel/BtnPause");
+            TestGame.Click(PAUSE + "BtnRestart");
+            Assert.Contains(left.ToString(), TestGame.Find("MakeSureWindowPanel/Window/Content/TxtInfo").GetComponent<Text>().text);
+            TestGame.Click(SURE);
+            TestGame.Wait(1);
+            Assert.True(GameDialog.Instance.IsVisble && !PauseDialog.Instance.IsVisble);
+            LevelManager.Instance.CanRestartLevel(out times);
+            Assert.Equal(left - 1, times);
+        }
+        TestGame.Click("GamePanel/BtnPause");
+        Assert.False(Interactable(PAUSE + "BtnRestart"));
+
+        TestGame.Click(PAUSE + "BtnExit");
+        TestGame.Click(SURE);
+        TestGame.Wait(1);
+        Assert.True(MainMenuDialog.Instance.IsVisble && !GameDialog.Instance.IsVisble);
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    private static GameObject PlaceAnimalUnderCrosshair(bool isLevelTarget)
+    {
+        Transform camera = CameraManageer.Instance.CameraShoot.Camera.transform;
+        GameObject animal = Object.Instantiate(Resources.Load<GameObject>("Model/Animal/Animal01"));
+        animal.transform.position = camera.position + camera.forward * 10;
+        animal.GetComponent<AnimalAi>().IsLevelTarget = isLevelTarget;
+        TestGame.Wait(0.1f);
+        return animal;
+    }
+
+    [Fact]
+    public void ShootTargetMarksOnlyALevelTargetUnderTheCrosshair()
+    {
+        EnterFirstLevel();
+        Animation anim = TestGame.Find("GamePanel/ShootTarget").GetComponent<Animation>();
+        GameObject other = PlaceAnimalUnderCrosshair(false);
+        Assert.False(anim.isPlaying);
+        other.SetActive(false);
+        PlaceAnimalUnderCrosshair(true);
+        Assert.True(anim.isPlaying);
+        Assert.Equal(1, TestGame.Find("GamePanel/ShootTarget").GetComponent<CanvasGroup>().alpha);
+    }
+}
