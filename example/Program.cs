@@ -94,8 +94,8 @@ public class Program
     }
 
     /// <summary>
-    /// Prints an active node that has a text or a control (a dialog's root always), then its
-    /// children; a control's line takes the texts under it. A CanvasGroup at alpha 0 hides its
+    /// Prints an active node that has a text or a control, or no children (a dialog's root
+    /// always), then its children; a control's line takes the texts under it. A CanvasGroup at alpha 0 hides its
     /// whole subtree.
     /// </summary>
     private static void PrintNode(Transform tran, string path, bool isDialog)
@@ -119,7 +119,7 @@ public class Program
         {
             line += " " + Quote(text.text);
         }
-        if (isDialog || line != path)
+        if (isDialog || line != path || tran.childCount == 0)
         {
             Console.WriteLine(line);
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 
@@ -21,35 +22,11 @@ public class ContentManager : BaseSinglton<ContentManager>
     {
         JObject root = JObject.Parse(Resources.Load<TextAsset>(CONTENT_PATH).text);
 
-        DicGunContents = new Dictionary<int, GunContent>();
-        foreach (GunContent content in root["Guns"].ToObject<List<GunContent>>())
-        {
-            DicGunContents.Add(content.Id, content);
-        }
-        DicSightingContents = new Dictionary<int, SightingContent>();
-        foreach (SightingContent content in root["Sightings"].ToObject<List<SightingContent>>())
-        {
-            DicSightingContents.Add(content.Id, content);
-        }
-        DicMuzzlePartsContents = new Dictionary<int, MuzzlePartsContent>();
-        foreach (MuzzlePartsContent content in root["MuzzleParts"].ToObject<List<MuzzlePartsContent>>())
-        {
-            DicMuzzlePartsContents.Add(content.Id, content);
-        }
-        DicItemContents = new Dictionary<int, ItemContent>();
-        foreach (ItemContent content in root["Items"].ToObject<List<ItemContent>>())
-        {
-            DicItemContents.Add(content.Id, content);
-        }
-        DicLevelContents = new Dictionary<int, LevelContent>();
-        foreach (LevelContent content in root["Levels"].ToObject<List<LevelContent>>())
-        {
-            DicLevelContents.Add(content.Id, content);
-        }
-        DicMapPointContents = new Dictionary<int, MapPointContent>();
-        foreach (MapPointContent content in root["MapPoints"].ToObject<List<MapPointContent>>())
-        {
-            DicMapPointContents.Add(content.Id, content);
-        }
+        DicGunContents = root["Guns"].ToObject<List<GunContent>>().ToDictionary(x => x.Id);
+        DicSightingContents = root["Sightings"].ToObject<List<SightingContent>>().ToDictionary(x => x.Id);
+        DicMuzzlePartsContents = root["MuzzleParts"].ToObject<List<MuzzlePartsContent>>().ToDictionary(x => x.Id);
+        DicItemContents = root["Items"].ToObject<List<ItemContent>>().ToDictionary(x => x.Id);
+        DicLevelContents = root["Levels"].ToObject<List<LevelContent>>().ToDictionary(x => x.Id);
+        DicMapPointContents = root["MapPoints"].ToObject<List<MapPointContent>>().ToDictionary(x => x.Id);
     }
 }

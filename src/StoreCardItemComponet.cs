@@ -35,9 +35,14 @@ public class StoreCardItemComponet : BaseComponet
         _btnBuy.onClick.AddListener(OnBtnBuyClick);
     }
 
+    /// <summary>
+    /// The card is named after the offer's item id (the offers hold different items), so each card
+    /// has its own path.
+    /// </summary>
     public void SetCom(RandomStoreItemData randomStoreItemData)
     {
         _randomStoreItemData = randomStoreItemData;
+        _comTran.name = randomStoreItemData.ItemId.ToString();
         ItemContent itemContent = UtilsTools.FindItemContent(randomStoreItemData.ItemId);
         _imgIcon.sprite = UtilsTools.LoadSprite(itemContent.IconPath);
         _txtName.text = LanguageManager.Instance.GetValue(itemContent.NameId);

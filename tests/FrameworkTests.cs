@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -33,8 +32,7 @@ public class FrameworkTests
 
     private static int StoreCardsUnderCanvas()
     {
-        return UIManager.Instance.CanvasTran.GetComponentsInChildren<Transform>(true)
-            .Count(tran => tran.name == "StoreCardItem");
+        return TestGame.Find("RandomStorePanel/Window/Content/Content/StoreCardItemList").childCount;
     }
 
     [Fact]

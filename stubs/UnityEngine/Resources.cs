@@ -81,10 +81,13 @@ namespace UnityEngine
             return request;
         }
 
-        internal static void FinishLoads()
+        internal static int PendingLoads => _loads.Count;
+
+        /// <summary>Finishes the first count loads (those asked for before the frame began).</summary>
+        internal static void FinishLoads(int count)
         {
-            var loads = _loads.ToArray();
-            _loads.Clear();
+            var loads = _loads.Take(count).ToArray();
+            _loads.RemoveRange(0, count);
             foreach ((ResourceRequest request, string path, Type type) in loads)
             {
                 request.asset = Load(path, type);

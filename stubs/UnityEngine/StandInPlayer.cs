@@ -13,14 +13,15 @@ namespace UnityEngine
         /// <summary>The scene's live root objects, those kept by DontDestroyOnLoad too.</summary>
         public static IEnumerable<GameObject> RootObjects => Transform._roots.Select(t => t.gameObject).ToArray();
 
-        /// <summary>One frame: finishes async loads, runs Start of new scripts and Update of the active
-        /// and enabled ones, then moves Animations (scaled time) and Animators on.</summary>
+        /// <summary>One frame: runs Start of new scripts and Update of the active and enabled ones,
+        /// finishes the async loads asked for before the frame, then moves Animations (scaled time)
+        /// and Animators on.</summary>
         public static void Tick(float seconds)
         {
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            Resources.FinishLoads();
+            int loads = Resources.PendingLoads;
             Component[] components = Transform._roots.ToArray().SelectMany(r => r.Tree(false)).SelectMany(g => g._components).ToArray();
             MonoBehaviour[] scripts = components.OfType<MonoBehaviour>().ToArray();
             foreach (MonoBehaviour m in scripts)
@@ -38,6 +39,7 @@ namespace UnityEngine
                     m.Send("Update");
                 }
             }
+            Resources.FinishLoads(loads);
             foreach (Behaviour b in components.OfType<Behaviour>())
             {
                 if (b.isActiveAndEnabled && !b._destroyed)
