@@ -57,11 +57,6 @@ public class FrameworkTests
         RandomStoreDialog.Instance.Hide();
     }
 
-    private static bool Interactable(string path)
-    {
-        return TestGame.Find(path).GetComponent<Selectable>().interactable;
-    }
-
     [Fact]
     public void OptionsSaveAppliesAndCloseDrops()
     {
@@ -70,14 +65,14 @@ public class FrameworkTests
         TestGame.Click("MainMenuPanel/BtnOptions");
         Toggle music = TestGame.Find(MUSIC).GetComponent<Toggle>();
         Assert.False(TestGame.Find(OPTION + "Content/AudioSettings/ItemSound/ToggleSound").GetComponent<Toggle>().isOn);
-        Assert.Equal("简体中文", TestGame.Find(LANGUAGE + "TxtState").GetComponent<Text>().text);
-        Assert.False(Interactable(LANGUAGE + "BtnArrowL"));
+        Assert.Equal("简体中文", TestGame.Txt(LANGUAGE + "TxtState"));
+        Assert.False(TestGame.Interactable(LANGUAGE + "BtnArrowL"));
 
         TestGame.Click(LANGUAGE + "BtnArrowR");
         TestGame.Click(LANGUAGE + "BtnArrowR");
-        Assert.Equal("English", TestGame.Find(LANGUAGE + "TxtState").GetComponent<Text>().text);
-        Assert.False(Interactable(LANGUAGE + "BtnArrowR"));
-        Assert.True(Interactable(LANGUAGE + "BtnArrowL"));
+        Assert.Equal("English", TestGame.Txt(LANGUAGE + "TxtState"));
+        Assert.False(TestGame.Interactable(LANGUAGE + "BtnArrowR"));
+        Assert.True(TestGame.Interactable(LANGUAGE + "BtnArrowL"));
         TestGame.Click(MUSIC);
         TestGame.Click(OPTION + "BthClose");
         TestGame.Wait(1);
@@ -87,7 +82,7 @@ public class FrameworkTests
 
         TestGame.Click("MainMenuPanel/BtnOptions");
         Assert.True(music.isOn);
-        Assert.Equal("简体中文", TestGame.Find(LANGUAGE + "TxtState").GetComponent<Text>().text);
+        Assert.Equal("简体中文", TestGame.Txt(LANGUAGE + "TxtState"));
         TestGame.Click(LANGUAGE + "BtnArrowR");
         TestGame.Click(MUSIC);
         TestGame.Click(OPTION + "BtnSave");
@@ -97,10 +92,10 @@ public class FrameworkTests
 
         TestGame.Click("MainMenuPanel/BtnOptions");
         Assert.False(music.isOn);
-        Assert.Equal(LanguageManager.Instance.GetValue(1003001), TestGame.Find(OPTION + "TxtTitle").GetComponent<Text>().text);
+        Assert.Equal(LanguageManager.Instance.GetValue(1003001), TestGame.Txt(OPTION + "TxtTitle"));
         TestGame.Click(LANGUAGE + "BtnArrowL");
         TestGame.Click(LANGUAGE + "BtnArrowL");
-        Assert.False(Interactable(LANGUAGE + "BtnArrowL"));
+        Assert.False(TestGame.Interactable(LANGUAGE + "BtnArrowL"));
         TestGame.Click(OPTION + "BtnSave");
         TestGame.Wait(1);
         Assert.Equal(LanguageType.Chinese, LanguageManager.Instance.CurLanguageType);

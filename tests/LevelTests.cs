@@ -28,16 +28,6 @@ public class LevelTests
             .Where(x => x.gameObject.activeSelf).Select(x => x.name).OrderBy(x => x));
     }
 
-    private static bool Active(string path)
-    {
-        return TestGame.Find(path).gameObject.activeInHierarchy;
-    }
-
-    private static bool Interactable(string path)
-    {
-        return TestGame.Find(path).GetComponent<Selectable>().interactable;
-    }
-
     private static void EnterFirstLevel()
     {
         TestGame.Start();
@@ -55,12 +45,12 @@ public class LevelTests
         {
             OpenSelectLevel();
             Assert.Equal(4002, SelectLevelDialog.Instance.CurSelectLevelData.LevelId);
-            Assert.Equal(LanguageManager.Instance.GetValue(1106002), TestGame.Find(INFO + "TxtTitle").GetComponent<Text>().text);
+            Assert.Equal(LanguageManager.Instance.GetValue(1106002), TestGame.Txt(INFO + "TxtTitle"));
             // The camera is on level 4002's point; the point of 4004 is out of view.
             Assert.Equal("4001,4002,4003", ItemsInView(out count));
-            Assert.True(Active(ITEMS + "4002/StateSelect") && !Active(ITEMS + "4001/StateSelect"));
-            Assert.True(Active(ITEMS + "4001/StateFinished") && Active(ITEMS + "4003/StateLocked"));
-            Assert.False(Interactable(ITEMS + "4003"));
+            Assert.True(TestGame.Active(ITEMS + "4002/StateSelect") && !TestGame.Active(ITEMS + "4001/StateSelect"));
+            Assert.True(TestGame.Active(ITEMS + "4001/StateFinished") && TestGame.Active(ITEMS + "4003/StateLocked"));
+            Assert.False(TestGame.Interactable(ITEMS + "4003"));
             Assert.True(SelectLevelDialog.Instance.LevelItemHadPlayIn);
             TestGame.Click("SelectLevelPanel/TopMenu/BtnBack");
             Assert.True(MainMenuDialog.Instance.IsVisble);
@@ -93,14 +83,14 @@ public class LevelTests
         OpenSelectLevel();
         TestGame.Click(ITEMS + "4003");
         Assert.Equal(4003, SelectLevelDialog.Instance.CurSelectLevelData.LevelId);
-        Assert.False(Interactable(INFO + "ButtonList/BtnStart") || Interactable(INFO + "ButtonList/BtnVideo"));
-        Assert.False(Interactable("SelectLevelPanel/GunSelectSubDialog/GunList/1001"));
+        Assert.False(TestGame.Interactable(INFO + "ButtonList/BtnStart") || TestGame.Interactable(INFO + "ButtonList/BtnVideo"));
+        Assert.False(TestGame.Interactable("SelectLevelPanel/GunSelectSubDialog/GunList/1001"));
         TestGame.Click(ITEMS + "4002");
-        Assert.True(Interactable(INFO + "ButtonList/BtnStart") && Interactable(INFO + "ButtonList/BtnVideo"));
+        Assert.True(TestGame.Interactable(INFO + "ButtonList/BtnStart") && TestGame.Interactable(INFO + "ButtonList/BtnVideo"));
         TestGame.Drag("SelectLevelPanel/LevelItemsList", -900, 0);
         TestGame.Click(ITEMS + "4004");
-        Assert.False(Interactable(INFO + "ButtonList/BtnStart") || Interactable(INFO + "ButtonList/BtnVideo"));
-        Assert.True(Active(INFO + "TxtPlayerLv"));
+        Assert.False(TestGame.Interactable(INFO + "ButtonList/BtnStart") || TestGame.Interactable(INFO + "ButtonList/BtnVideo"));
+        Assert.True(TestGame.Active(INFO + "TxtPlayerLv"));
     }
 
     [Fact]
@@ -109,7 +99,7 @@ public class LevelTests
         EnterFirstLevel();
         Assert.Equal(4, SaveDataManager.Instance.Energy);
         Assert.True(GameDialog.Instance.IsVisble && !SelectLevelDialog.Instance.IsVisble);
-        Assert.True(Active("GamePanel/FrontSight") && !Active("GamePanel/Sighting"));
+        Assert.True(TestGame.Active("GamePanel/FrontSight") && !TestGame.Active("GamePanel/Sighting"));
 
         // Twice: the video button of a later tips dialog works again.
         for (int i = 0; i < 2; i++)
@@ -124,7 +114,7 @@ public class LevelTests
             TestGame.Wait(1);
             Assert.True(GameDialog.Instance.IsVisble && !NotEnoughTipsDialog.Instance.IsVisble);
             Assert.Equal(0, SaveDataManager.Instance.Energy);
-            Assert.True(Active("GamePanel/Sighting") && !Active("GamePanel/FrontSight"));
+            Assert.True(TestGame.Active("GamePanel/Sighting") && !TestGame.Active("GamePanel/FrontSight"));
         }
     }
 
@@ -145,7 +135,7 @@ public class LevelTests
         {
             TestGame.Click("GamePanel/BtnPause");
             TestGame.Click(PAUSE + "BtnRestart");
-            Assert.Contains(left.ToString(), TestGame.Find("MakeSureWindowPanel/Window/Content/TxtInfo").GetComponent<Text>().text);
+            Assert.Contains(left.ToString(), TestGame.Txt("MakeSureWindowPanel/Window/Content/TxtInfo"));
             TestGame.Click(SURE);
             TestGame.Wait(1);
             Assert.True(GameDialog.Instance.IsVisble && !PauseDialog.Instance.IsVisble);
@@ -153,7 +143,7 @@ public class LevelTests
             Assert.Equal(left - 1, times);
         }
         TestGame.Click("GamePanel/BtnPause");
-        Assert.False(Interactable(PAUSE + "BtnRestart"));
+        Assert.False(TestGame.Interactable(PAUSE + "BtnRestart"));
 
         TestGame.Click(PAUSE + "BtnExit");
         TestGame.Click(SURE);

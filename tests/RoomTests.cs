@@ -14,16 +14,6 @@ public class RoomTests
     private const string GUNS = ROOM + "ItemList/GunSubDialog/Viewport/Content/";
     private const string SIGHTS = ROOM + "ItemList/SightSubDialog/Viewport/Content/";
 
-    private static bool Active(string path)
-    {
-        return TestGame.Find(path).gameObject.activeInHierarchy;
-    }
-
-    private static string Txt(string path)
-    {
-        return TestGame.Find(path).GetComponent<Text>().text;
-    }
-
     private static void OpenRoom()
     {
         TestGame.Start();
@@ -41,18 +31,18 @@ public class RoomTests
     public void LockedGunShowsItsCostAndUnlocksOnlyWhenPaid()
     {
         OpenRoom();
-        Assert.True(Active(GUNS + "1001/StateEquiped"));
-        Assert.True(Active(GUNS + "1003/StateLocked"));
-        Assert.True(Active(BTNS + "BtnUse") && Active(BTNS + "BtnUpgrade") && !Active(BTNS + "BtnBuy"));
+        Assert.True(TestGame.Active(GUNS + "1001/StateEquiped"));
+        Assert.True(TestGame.Active(GUNS + "1003/StateLocked"));
+        Assert.True(TestGame.Active(BTNS + "BtnUse") && TestGame.Active(BTNS + "BtnUpgrade") && !TestGame.Active(BTNS + "BtnBuy"));
 
         // A new player has the coins and fragments for gun 1002 but not for gun 1003.
         TestGame.Click(GUNS + "1002");
-        Assert.True(Active(BTNS + "BtnBuy/LightTips"));
+        Assert.True(TestGame.Active(BTNS + "BtnBuy/LightTips"));
         TestGame.Click(GUNS + "1003");
-        Assert.True(Active(ROOM + "StateUnlocked"));
-        Assert.Equal("3000", Txt(ROOM + "StateUnlocked/UnlockedList/TxtPrice"));
+        Assert.True(TestGame.Active(ROOM + "StateUnlocked"));
+        Assert.Equal("3000", TestGame.Txt(ROOM + "StateUnlocked/UnlockedList/TxtPrice"));
         Assert.Equal(Color.red, TestGame.Find(ROOM + "StateUnlocked/UnlockedList/TxtParts").GetComponent<Text>().color);
-        Assert.True(Active(BTNS + "BtnBuy") && !Active(BTNS + "BtnUse") && !Active(BTNS + "BtnBuy/LightTips"));
+        Assert.True(TestGame.Active(BTNS + "BtnBuy") && !TestGame.Active(BTNS + "BtnUse") && !TestGame.Active(BTNS + "BtnBuy/LightTips"));
 
         TestGame.Click(BTNS + "BtnBuy");
         TestGame.Click("UnlockItemWindowPanel/Window/BtnUnlock");
@@ -65,15 +55,15 @@ public class RoomTests
         TestGame.Wait(1);
         Assert.True(SaveDataManager.Instance.FindGunData(1003).Unlock);
         Assert.Equal(0, SaveDataManager.Instance.FindItemData(2001003).Count);
-        Assert.Equal("0", Txt("RoomPanel/TopMenu/BtnMoney/TxtMoney"));
-        Assert.False(Active(GUNS + "1003/StateLocked"));
-        Assert.True(Active(BTNS + "BtnUse") && Active(BTNS + "BtnUpgrade") && !Active(BTNS + "BtnBuy"));
-        Assert.Equal("装备", Txt(BTNS + "BtnUse/TxtBth"));
+        Assert.Equal("0", TestGame.Txt("RoomPanel/TopMenu/BtnMoney/TxtMoney"));
+        Assert.False(TestGame.Active(GUNS + "1003/StateLocked"));
+        Assert.True(TestGame.Active(BTNS + "BtnUse") && TestGame.Active(BTNS + "BtnUpgrade") && !TestGame.Active(BTNS + "BtnBuy"));
+        Assert.Equal("装备", TestGame.Txt(BTNS + "BtnUse/TxtBth"));
 
         TestGame.Click(BTNS + "BtnUse");
         Assert.Equal(1003, SaveDataManager.Instance.CurUseGunId);
-        Assert.Equal("已装备", Txt(BTNS + "BtnUse/TxtBth"));
-        Assert.True(Active(GUNS + "1003/StateEquiped") && !Active(GUNS + "1001/StateEquiped"));
+        Assert.Equal("已装备", TestGame.Txt(BTNS + "BtnUse/TxtBth"));
+        Assert.True(TestGame.Active(GUNS + "1003/StateEquiped") && !TestGame.Active(GUNS + "1001/StateEquiped"));
     }
 
     [Fact]
@@ -85,9 +75,9 @@ public class RoomTests
         TestGame.Wait(0.5f);
 
         Assert.True(BaseDialog<InformDialog>.Instance.IsVisble);
-        Assert.Equal(LanguageManager.Instance.GetValue(1007049), Txt("InformDialog/Window/TxtInfo"));
-        Assert.Equal("", Txt(ROOM + "ItemInfo/TxtPartsName"));
-        Assert.True(Active(SIGHTS + "2001/StateSelect"));
+        Assert.Equal(LanguageManager.Instance.GetValue(1007049), TestGame.Txt("InformDialog/Window/TxtInfo"));
+        Assert.Equal("", TestGame.Txt(ROOM + "ItemInfo/TxtPartsName"));
+        Assert.True(TestGame.Active(SIGHTS + "2001/StateSelect"));
         Transform gun = GunModelPos().GetChild(0);
         Assert.StartsWith("Gun03", gun.name);
         Assert.Equal(0, gun.Find("SightPos").childCount);
@@ -99,23 +89,23 @@ public class RoomTests
         OpenRoom();
         TestGame.Click(ROOM + "ItemType/Sight");
         TestGame.Click(SIGHTS + "2002");
-        Assert.Equal(LanguageManager.Instance.GetValue(1103002), Txt(ROOM + "ItemInfo/TxtPartsName"));
+        Assert.Equal(LanguageManager.Instance.GetValue(1103002), TestGame.Txt(ROOM + "ItemInfo/TxtPartsName"));
         TestGame.Click(BTNS + "BtnBuy");
         TestGame.Click("UnlockItemWindowPanel/Window/BtnUnlock");
         TestGame.Wait(1);
         Assert.Equal(200, SaveDataManager.Instance.Money);
         TestGame.Click(BTNS + "BtnUse");
         Assert.Equal(2002, SaveDataManager.Instance.FindGunData(1001).EquipSightId);
-        Assert.True(Active(SIGHTS + "2002/StateEquiped"));
+        Assert.True(TestGame.Active(SIGHTS + "2002/StateEquiped"));
 
         // Reopened, the room loads every model again: the tip shows until the gun and its sight are in.
         TestGame.Click("RoomPanel/TopMenu/BtnBack");
         Assert.False(BaseDialog<RoomDialog>.Instance.IsVisble);
         TestGame.Click("MainMenuPanel/BtnRoom");
-        bool tipSeen = Active(ROOM + "RawImgModel/StateLoading");
+        bool tipSeen = TestGame.Active(ROOM + "RawImgModel/StateLoading");
         TestGame.Wait(0.5f);
         Assert.True(tipSeen);
-        Assert.False(Active(ROOM + "RawImgModel/StateLoading"));
+        Assert.False(TestGame.Active(ROOM + "RawImgModel/StateLoading"));
         Transform gun = GunModelPos().GetChild(0);
         Assert.StartsWith("Gun01", gun.name);
         Assert.StartsWith("Sight02", gun.Find("SightPos").GetChild(0).name);

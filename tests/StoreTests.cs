@@ -132,6 +132,6 @@ public class StoreTests
         TestGame.Click(SETTLE + "ButtonList/BtnVideo");
         Assert.Equal(money + 2 * level.DropMoney, SaveDataManager.Instance.Money);
         Assert.False(TestGame.Find(SETTLE + "ButtonList/BtnVideo").gameObject.activeSelf);
-        Assert.Equal((2 * level.DropMoney).ToString(), TestGame.Find(SETTLE + "TxtMoney/TxtNumber").GetComponent<Text>().text);
+        Assert.Equal((2 * level.DropMoney).ToString(), TestGame.Txt(SETTLE + "TxtMoney/TxtNumber"));
     }
 }

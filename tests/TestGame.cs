@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -59,5 +60,20 @@ public static class TestGame
     {
         StandInPlayer.Drag(Find(path), new Vector2(dx, dy));
         Wait(FRAME);
+    }
+
+    public static bool Active(string path)
+    {
+        return Find(path).gameObject.activeInHierarchy;
+    }
+
+    public static bool Interactable(string path)
+    {
+        return Find(path).GetComponent<Selectable>().interactable;
+    }
+
+    public static string Txt(string path)
+    {
+        return Find(path).GetComponent<Text>().text;
     }
 }
