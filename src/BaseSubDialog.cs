@@ -8,11 +8,6 @@ public class BaseSubDialog
     protected GameObject _obj;
     protected Transform _root;
 
-    public bool IsVisble
-    {
-        get { return _obj.activeSelf; }
-    }
-
     public virtual void BindSubDialog(GameObject obj)
     {
         _obj = obj;

@@ -204,12 +204,6 @@ public class SaveDataManager : BaseSinglton<SaveDataManager>
         return itemData;
     }
 
-    public void AddItem(int itemId, int count)
-    {
-        FindItemData(itemId).Count += count;
-        Save();
-    }
-
     public GunData FindGunData(int gunId)
     {
         GunData gunData = _data.GunDatas.Find(x => x.GunId == gunId);

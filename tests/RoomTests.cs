@@ -50,7 +50,7 @@ public class RoomTests
         Assert.Equal(1000, SaveDataManager.Instance.Money);
 
         SaveDataManager.Instance.AddMoney(2000);
-        SaveDataManager.Instance.AddItem(2001003, 20);
+        SaveDataManager.Instance.FindItemData(2001003).Count += 20;
         TestGame.Click("UnlockItemWindowPanel/Window/BtnUnlock");
         TestGame.Wait(1);
         Assert.True(SaveDataManager.Instance.FindGunData(1003).Unlock);
@@ -129,7 +129,7 @@ public class RoomTests
         Assert.Equal(5, SaveDataManager.Instance.Energy);
         Assert.False(TestGame.Find(energyBtn).GetComponent<Button>().interactable);
 
-        SaveDataManager.Instance.AddItem(3001002, 1);
+        SaveDataManager.Instance.FindItemData(3001002).Count += 1;
         TestGame.Click("MainMenuPanel/BtnRoom");
         TestGame.Click(BTNS + "BtnStore");
         Assert.True(BaseDialog<LootBoxDialog>.Instance.IsVisble);

@@ -48,7 +48,7 @@ public class SaveDataTests
     {
         Assert.False(Save.FindGunData(1003).CanUnlock);
         Assert.False(Save.FindSightData(2001).CanUnlock);
-        Save.AddItem(2002001, 5);
+        Save.FindItemData(2002001).Count += 5;
         Assert.True(Save.FindSightData(2001).CanUnlock);
 
         GunData gun = Save.FindGunData(1002);
