@@ -25,10 +25,14 @@ public class LanguageManager : BaseSinglton<LanguageManager>
         _curLanguageType = (LanguageType)PlayerPrefs.GetInt(PREFS_KEY_LANGUAGE, (int)LanguageType.Chinese);
     }
 
+    /// <summary>
+    /// Keeps the choice and reloads the scene that is shown, so its dialogs set their texts again.
+    /// </summary>
     public void ChangeLanguageType(LanguageType languageType)
     {
         _curLanguageType = languageType;
         PlayerPrefs.SetInt(PREFS_KEY_LANGUAGE, (int)languageType);
+        SceneMoudle.SceneManager.Instance.LoadSceneBySceneName(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     /// <summary>

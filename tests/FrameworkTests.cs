@@ -88,6 +88,7 @@ public class FrameworkTests
         TestGame.Click(OPTION + "BtnSave");
         TestGame.Wait(1);
         Assert.Equal(LanguageType.English, LanguageManager.Instance.CurLanguageType);
+        Assert.Equal("Start", TestGame.Txt("MainMenuPanel/BtnStart/TxtBth"));
         Assert.False(PlayerPrefsTools.MusicSwitchIsOn);
 
         TestGame.Click("MainMenuPanel/BtnOptions");

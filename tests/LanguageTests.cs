@@ -5,7 +5,7 @@ public class LanguageTests
 {
     public LanguageTests()
     {
-        SaveDataTests.StartFresh();
+        TestGame.StartFresh();
     }
 
     [Fact]

@@ -1,22 +1,11 @@
 using System;
-using System.IO;
 using Xunit;
 
 public class SaveDataTests
 {
     public SaveDataTests()
     {
-        StartFresh();
-    }
-
-    /// <summary> A new player: empty save folder, then the start's three Init calls. </summary>
-    public static void StartFresh()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
-            Path.Combine(Path.GetTempPath(), "hunt-save-" + Guid.NewGuid().ToString("N")));
-        ContentManager.Instance.Init();
-        LanguageManager.Instance.Init();
-        SaveDataManager.Instance.Init();
+        TestGame.StartFresh();
     }
 
     private static SaveDataManager Save

@@ -35,6 +35,16 @@ public static class TestGame
         Wait(FRAME);
     }
 
+    /// <summary> A new player: empty save folder, then the start's three Init calls. </summary>
+    public static void StartFresh()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
+            Path.Combine(Path.GetTempPath(), "hunt-save-" + Guid.NewGuid().ToString("N")));
+        ContentManager.Instance.Init();
+        LanguageManager.Instance.Init();
+        SaveDataManager.Instance.Init();
+    }
+
     public static void Wait(float seconds)
     {
         for (float time = 0; time < seconds - 0.0001f; time += FRAME)

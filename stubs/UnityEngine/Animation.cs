@@ -99,7 +99,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly ClipPlay _play = new ClipPlay();
 
         public bool isPlaying => _play.clip != null;
-        public bool IsPlaying(string name) => isPlaying && _play.clip.name == name;
         public AnimationClip GetClip(string name) => _clips.Find(c => c.name == name);
         public void Stop() => _play.Stop();
 

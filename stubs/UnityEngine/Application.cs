@@ -37,7 +37,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
     }
@@ -62,7 +61,7 @@ namespace UnityEngine
 
         static void Write(Dictionary<string, string> prefs) => File.WriteAllText(PrefsFile, JsonSerializer.Serialize(prefs));
 
-        /// <summary>The stored value, its first letter telling its kind (i, s), or null.</summary>
+        /// <summary>The stored value, its first letter telling its kind (i for int), or null.</summary>
         static string Get(string key, char kind) => Read().TryGetValue(key, out string v) && v[0] == kind ? v.Substring(1) : null;
 
         static void Set(string key, char kind, string value)
@@ -74,10 +73,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => int.TryParse(Get(key, 'i'), out int v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString());
-        public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-        public static void SetString(string key, string value) => Set(key, 's', value);
-        public static bool HasKey(string key) => Read().ContainsKey(key);
-        public static void DeleteAll() => Write(new Dictionary<string, string>());
         /// <summary>Values are written as they are set; this writes the file even when nothing was set.</summary>
         public static void Save() => Write(Read());
     }

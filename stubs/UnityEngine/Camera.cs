@@ -38,8 +38,6 @@ namespace UnityEngine
             return new Ray(origin, orthographic ? transform.forward : origin - transform.position);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 pos) => At(pos.x * 2 - 1, pos.y * 2 - 1, pos.z);
-
         /// <summary>Pixels from the bottom left; z is the depth along the camera's forward.</summary>
         public Vector3 WorldToScreenPoint(Vector3 pos)
         {

@@ -117,9 +117,6 @@ namespace UnityEngine
             return new Quaternion(n.x, n.y, n.z, Mathf.Cos(angle * Mathf.Deg2Rad / 2));
         }
 
-        /// <summary>Unity's order: z, then x, then y.</summary>
-        public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-
         /// <summary>The rotation whose forward is the given direction, turned about y then tilted about
         /// x (so its right stays level).</summary>
         public static Quaternion LookRotation(Vector3 forward)

@@ -76,7 +76,6 @@ namespace UnityEngine
         }
 
         List<Transform> Siblings => _parent != null ? _parent._children : _roots;
-        public int GetSiblingIndex() => Siblings.IndexOf(this);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public void SetSiblingIndex(int index)
