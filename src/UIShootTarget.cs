@@ -130,6 +130,7 @@ public class UiShootTarget : MonoBehaviour
 
         if (target.gameObject.layer == (int)GameLayer.AnimalBody)
         {
+            HideEffect();
             PartsCollider collider = target.GetComponent<PartsCollider>();
             if (collider != null)
             {

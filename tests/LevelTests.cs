@@ -170,8 +170,14 @@ public class LevelTests
         GameObject other = PlaceAnimalUnderCrosshair(false);
         Assert.False(anim.isPlaying);
         other.SetActive(false);
-        PlaceAnimalUnderCrosshair(true);
+        GameObject target = PlaceAnimalUnderCrosshair(true);
         Assert.True(anim.isPlaying);
         Assert.Equal(1, TestGame.Find("GamePanel/ShootTarget").GetComponent<CanvasGroup>().alpha);
+
+        // Straight from the target onto another animal: the marker goes.
+        target.SetActive(false);
+        PlaceAnimalUnderCrosshair(false);
+        Assert.False(anim.isPlaying);
+        Assert.Equal(0, TestGame.Find("GamePanel/ShootTarget").GetComponent<CanvasGroup>().alpha);
     }
 }
