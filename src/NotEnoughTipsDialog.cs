@@ -242,8 +242,8 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
             {
                 SaveDataManager.Instance.AddMoney(200);
 
-                var infrom = LanguageManager.Instance.GetValueToFormat(1017002, 200.ToString(), SpecialItemId.MoneyName);
-                InformDialog.Instance.ShowInformOnly(infrom);
+                var inform = LanguageManager.Instance.GetValueToFormat(1017002, 200.ToString(), SpecialItemId.MoneyName);
+                InformDialog.Instance.ShowInformOnly(inform);
 
                 CheckVideoBtn();
             });
@@ -257,8 +257,8 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
             YunBuAdManager.Instance.PlayYunBuVideo(1, "main", (result) =>
             {
                 SaveDataManager.Instance.AddEnergy(1);
-                var infrom = LanguageManager.Instance.GetValueToFormat(1017002, 1.ToString(), SpecialItemId.EnergyName);
-                InformDialog.Instance.ShowInformOnly(infrom);
+                var inform = LanguageManager.Instance.GetValueToFormat(1017002, 1.ToString(), SpecialItemId.EnergyName);
+                InformDialog.Instance.ShowInformOnly(inform);
                 CheckVideoBtn();
             });
         }

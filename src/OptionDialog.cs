@@ -152,7 +152,7 @@ public class OptionDialog : BaseDialog<OptionDialog>
         // Each show starts from the language in use, discarding any unsaved arrow choice from the
         // last opening.
         _tempSelectLanguageType = LanguageManager.Instance.CurLanguageType;
-        RefreshLanaguageUIShow();
+        RefreshLanguageUIShow();
         _toggleMusic.isOn = PlayerPrefsTools.MusicSwitchIsOn;
         _toggleSound.isOn = PlayerPrefsTools.SoundSwitchIsOn;
         if (YunBuAdManager.Instance.CanShowSwich("kefu"))
@@ -222,7 +222,7 @@ public class OptionDialog : BaseDialog<OptionDialog>
     /// <summary>
     /// 刷新当前选择语言的显示
     /// </summary>
-    void RefreshLanaguageUIShow()
+    void RefreshLanguageUIShow()
     {
         // Only Chinese and English have a label; any other type leaves the previous text in place.
         switch (_tempSelectLanguageType)
@@ -318,7 +318,7 @@ public class OptionDialog : BaseDialog<OptionDialog>
 
         int targetIndex = curLanguageIndex + 1;
         _tempSelectLanguageType = _listLanguageUiSpots[targetIndex].LanguageType;
-        RefreshLanaguageUIShow();
+        RefreshLanguageUIShow();
     }
 
     /// <summary>
@@ -335,7 +335,7 @@ public class OptionDialog : BaseDialog<OptionDialog>
 
         int targetIndex = curLanguageIndex -1;
         _tempSelectLanguageType = _listLanguageUiSpots[targetIndex].LanguageType;
-        RefreshLanaguageUIShow();
+        RefreshLanguageUIShow();
     }
 
     /// <summary>

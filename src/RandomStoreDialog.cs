@@ -18,7 +18,7 @@ public class RandomStoreDialog : BaseDialog<RandomStoreDialog>
     private const string ANIM_NAME_IN = "UI_Room_In";
 
     /// <summary> 每次刷新道具的消耗 </summary>
-    private const int REFRESH_GODDS_MONEY_COST = 200;
+    private const int REFRESH_GOODS_MONEY_COST = 200;
 
     private UiTopMenu _uiTopMenu;
     private Text _txtTitle;
@@ -32,7 +32,7 @@ public class RandomStoreDialog : BaseDialog<RandomStoreDialog>
     private Text _txtBtnRefresh;
     private MultiImageButton _btnVideoRefresh;
     private Text _txtBtnVideoRefresh;
-    private Text _txtRefreshTimeTite;
+    private Text _txtRefreshTimeTitle;
     private Text _txtRefreshTime;
     private Text _txtTips;
     private Transform _storeItemContent;
@@ -78,7 +78,7 @@ public class RandomStoreDialog : BaseDialog<RandomStoreDialog>
         _btnVideoRefresh = PanelTran.Find("Window/Content/Tips/BtnList/BtnVideo").GetComponent<MultiImageButton>();
         _txtBtnVideoRefresh = PanelTran.Find("Window/Content/Tips/BtnList/BtnVideo/TxtBth").GetComponent<Text>();
 
-        _txtRefreshTimeTite = PanelTran.Find("Window/Content/Tips/TxtTime").GetComponent<Text>();
+        _txtRefreshTimeTitle = PanelTran.Find("Window/Content/Tips/TxtTime").GetComponent<Text>();
         _txtRefreshTime = PanelTran.Find("Window/Content/Tips/TxtTime/TxtValue").GetComponent<Text>();
         _txtTips = PanelTran.Find("Window/Content/Tips/TxtInfo").GetComponent<Text>();
         _storeItemContent = PanelTran.Find("Window/Content/Content/StoreCardItemList");
@@ -124,11 +124,11 @@ public class RandomStoreDialog : BaseDialog<RandomStoreDialog>
         _txtTitle.text = LanguageManager.Instance.GetValue(1011001);
         _txtBtnNoAdv.text = LanguageManager.Instance.GetValue(1011002);
         _txtBtnFreeMoney.text = LanguageManager.Instance.GetValue(1011008);
-        _txtBtnRefresh.text = LanguageManager.Instance.GetValueToFormat(1011006, REFRESH_GODDS_MONEY_COST.ToString());
+        _txtBtnRefresh.text = LanguageManager.Instance.GetValueToFormat(1011006, REFRESH_GOODS_MONEY_COST.ToString());
         _txtBtnVideoRefresh.text = LanguageManager.Instance.GetValue(1011007);
         _txtNoAdvOriginalPrice.text = "$3.00";
         _txtNoAdvCurPrice.text = "$0.99";
-        _txtRefreshTimeTite.text = LanguageManager.Instance.GetValue(1011003);
+        _txtRefreshTimeTitle.text = LanguageManager.Instance.GetValue(1011003);
         _txtTips.text = LanguageManager.Instance.GetValue(1011005);
 
         // Subscriptions made here are removed in AfterHide; both must stay paired or a hidden
@@ -226,9 +226,9 @@ public class RandomStoreDialog : BaseDialog<RandomStoreDialog>
         {
             // Coins are deducted before the reroll; with fewer than 200 coins nothing is spent and
             // the shortage dialog opens instead.
-            if (SaveDataManager.Instance.Money >= REFRESH_GODDS_MONEY_COST)
+            if (SaveDataManager.Instance.Money >= REFRESH_GOODS_MONEY_COST)
             {
-                SaveDataManager.Instance.CutMoney(REFRESH_GODDS_MONEY_COST);
+                SaveDataManager.Instance.CutMoney(REFRESH_GOODS_MONEY_COST);
                 SaveDataManager.Instance.RefreshRandomStoreItem();
             }
             else

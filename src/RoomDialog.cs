@@ -8,7 +8,7 @@ using UnityEngine.Events;
 /// </summary>
 public class RoomDialog : BaseDialog<RoomDialog>
 {
-    private const string MODEL_SHOIW_PREFAB_PATH = "UIPrefab/UIRoomModelShow";
+    private const string MODEL_SHOW_PREFAB_PATH = "UIPrefab/UIRoomModelShow";
 
     private const string ANIM_NAME_IN = "UI_Room_In";
 
@@ -319,7 +319,7 @@ public class RoomDialog : BaseDialog<RoomDialog>
     #region ModelUtils
     private void BuildModelShow()
     {
-        GameObject UiRoomModelShowPanel = UtilsTools.LoadGameObject(MODEL_SHOIW_PREFAB_PATH);
+        GameObject UiRoomModelShowPanel = UtilsTools.LoadGameObject(MODEL_SHOW_PREFAB_PATH);
         UiRoomModelShowPanel.SetActive(true);
         _uiRoomModelShow = UiRoomModelShow.BuildBind(UiRoomModelShowPanel);
         _uiRoomModelShow.SetLoadingTips(_stateLoadingModel);
@@ -349,12 +349,12 @@ public class RoomDialog : BaseDialog<RoomDialog>
         // Preloads one list item per content entry, so each list fills from the pool without
         // creating components at open time.
         int sightingCount = ContentManager.Instance.DicSightingContents.Count;
-        int muzzlePartsCont = ContentManager.Instance.DicMuzzlePartsContents.Count;
+        int muzzlePartsCount = ContentManager.Instance.DicMuzzlePartsContents.Count;
         int gunCount = ContentManager.Instance.DicGunContents.Count;
 
         UIManager.Instance.PreloadComponet(UIComType.GunComponet, gunCount);
         UIManager.Instance.PreloadComponet(UIComType.SightComponet, sightingCount);
-        UIManager.Instance.PreloadComponet(UIComType.MuzzlePartsComponet, muzzlePartsCont);
+        UIManager.Instance.PreloadComponet(UIComType.MuzzlePartsComponet, muzzlePartsCount);
         
     }
 }

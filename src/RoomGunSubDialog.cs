@@ -71,15 +71,15 @@ public class RoomGunSubDialog : BaseSubDialog
         }
 
         GunData gunData = CurPreviewGunData;
-        bool equiped = gunId == SaveDataManager.Instance.CurUseGunId;
+        bool equipped = gunId == SaveDataManager.Instance.CurUseGunId;
         UiRoomInteractiveBtnInfo btnInfo = BaseDialog<RoomDialog>.Instance.InteractiveBtnInfo;
         btnInfo.RemoveAllBtnHandle();
         btnInfo.ResetInfo(gunData.Unlock, RoomSubDialogType.Gun);
         btnInfo.UnlockTips.SetActive(gunData.CanUnlock);
         btnInfo.TxtBtnUnlock.text = LanguageManager.Instance.GetValue(1009001);
         btnInfo.TxtBtnUpgrade.text = LanguageManager.Instance.GetValue(1021003);
-        btnInfo.TxtBtnEquip.text = LanguageManager.Instance.GetValue(equiped ? 1021002 : 1021001);
-        btnInfo.BtnEquip.interactable = !equiped;
+        btnInfo.TxtBtnEquip.text = LanguageManager.Instance.GetValue(equipped ? 1021002 : 1021001);
+        btnInfo.BtnEquip.interactable = !equipped;
 
         btnInfo.BtnUnlock.onClick.AddListener(() =>
         {

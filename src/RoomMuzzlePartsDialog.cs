@@ -61,15 +61,15 @@ public class RoomMuzzlePartsDialog : BaseSubDialog
 
         MuzzlePartsData muzzlePartsData = SaveDataManager.Instance.FindMuzzlePartsData(muzzlePartsId);
         GunData gunData = BaseDialog<RoomDialog>.Instance.CurPreviewGunData;
-        bool equiped = gunData.HaveEquipMuzzleParts && gunData.EquipMuzzlePartsId == muzzlePartsId;
+        bool equipped = gunData.HaveEquipMuzzleParts && gunData.EquipMuzzlePartsId == muzzlePartsId;
         UiRoomInteractiveBtnInfo btnInfo = BaseDialog<RoomDialog>.Instance.InteractiveBtnInfo;
         btnInfo.RemoveAllBtnHandle();
         btnInfo.ResetInfo(muzzlePartsData.Unlock, RoomSubDialogType.MuzzleParts);
         btnInfo.UnlockTips.SetActive(muzzlePartsData.CanUnlock);
         btnInfo.TxtBtnUnlock.text = LanguageManager.Instance.GetValue(1009001);
-        btnInfo.TxtBtnEquip.text = LanguageManager.Instance.GetValue(equiped ? 1021002 : 1021001);
+        btnInfo.TxtBtnEquip.text = LanguageManager.Instance.GetValue(equipped ? 1021002 : 1021001);
         // A gun that takes no muzzle part, or has this one on, offers no equip.
-        btnInfo.BtnEquip.interactable = gunData.CanEquipMuzzleParts && !equiped;
+        btnInfo.BtnEquip.interactable = gunData.CanEquipMuzzleParts && !equipped;
 
         btnInfo.BtnUnlock.onClick.AddListener(() =>
         {

@@ -61,15 +61,15 @@ public class RoomSightSubDialog : BaseSubDialog
 
         SightData sightData = SaveDataManager.Instance.FindSightData(sightId);
         GunData gunData = BaseDialog<RoomDialog>.Instance.CurPreviewGunData;
-        bool equiped = gunData.HaveEuipSight && gunData.EquipSightId == sightId;
+        bool equipped = gunData.HaveEuipSight && gunData.EquipSightId == sightId;
         UiRoomInteractiveBtnInfo btnInfo = BaseDialog<RoomDialog>.Instance.InteractiveBtnInfo;
         btnInfo.RemoveAllBtnHandle();
         btnInfo.ResetInfo(sightData.Unlock, RoomSubDialogType.Sight);
         btnInfo.UnlockTips.SetActive(sightData.CanUnlock);
         btnInfo.TxtBtnUnlock.text = LanguageManager.Instance.GetValue(1009001);
-        btnInfo.TxtBtnEquip.text = LanguageManager.Instance.GetValue(equiped ? 1021002 : 1021001);
+        btnInfo.TxtBtnEquip.text = LanguageManager.Instance.GetValue(equipped ? 1021002 : 1021001);
         // A gun that takes no sight, or has this one on, offers no equip.
-        btnInfo.BtnEquip.interactable = gunData.CanEquipSight && !equiped;
+        btnInfo.BtnEquip.interactable = gunData.CanEquipSight && !equipped;
 
         btnInfo.BtnUnlock.onClick.AddListener(() =>
         {

@@ -21,10 +21,10 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
     private LevelData _curSelectLevelData;
     /// <summary>
     /// Keyed by map point id; holds only items currently in view. Items that leave view move to
-    /// _unUesdPool.
+    /// _unUsedPool.
     /// </summary>
     private Dictionary<int, LevelItemComponet> _dicLevelItemCom = new Dictionary<int, LevelItemComponet>();
-    private Stack<LevelItemComponet> _unUesdPool = new Stack<LevelItemComponet>();
+    private Stack<LevelItemComponet> _unUsedPool = new Stack<LevelItemComponet>();
     private List<MapPoint> _listMapPos = new List<MapPoint>();
     /// <summary>
     /// Keyed by map point id, so two levels sharing a map point id would throw on Add in AfterShow.
@@ -112,9 +112,9 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
             _listMapPos.Add(mapPos);
             _dicLevelDatas.Add(levelContent.MapPointId, levelDatas[i]);
         }
-        // Must run after _dicLevelDatas is filled; DefualtShowInfo below reads CurSelectLevelData
+        // Must run after _dicLevelDatas is filled; DefaultShowInfo below reads CurSelectLevelData
         // and fails if no level exists.
-        SetDefualtSelectLevel();
+        SetDefaultSelectLevel();
         for (int i = 0; i < _listMapPos.Count; i++)
         {
             Vector3 comPos;
@@ -128,7 +128,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
                 _dicLevelItemCom.Add(_listMapPos[i].PointId, com);
             }
         }
-        DefualtShowInfo();
+        DefaultShowInfo();
         // Update only drives the recovery countdown text, so it is hooked only while the dialog is
         // shown.
         TimerManager.Instance.UpdateEvent += Update;
@@ -157,9 +157,9 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
             comList[i].Recycle();
         }
         _dicLevelItemCom.Clear();
-        while (_unUesdPool.Count > 0)
+        while (_unUsedPool.Count > 0)
         {
-            LevelItemComponet com = _unUesdPool.Pop();
+            LevelItemComponet com = _unUsedPool.Pop();
             com.Recycle();
             com = null;
         }
@@ -258,9 +258,9 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
     }
     private LevelItemComponet GetLevelCom()
     {
-        if (_unUesdPool.Count > 0)
+        if (_unUsedPool.Count > 0)
         {
-            return _unUesdPool.Pop();
+            return _unUsedPool.Pop();
         }
         else
         {
@@ -273,7 +273,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
         // Removes by the item's own point id, so it must still hold the map point it was set with.
         _dicLevelItemCom.Remove(com.MapPoint.PointId);
         com.UnUsed();
-        _unUesdPool.Push(com);
+        _unUsedPool.Push(com);
     }
     public void SelectLevel(LevelData levelData)
     {
@@ -295,7 +295,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
     /// Picks the first unlocked, unfinished level; otherwise the first entry. Order follows
     /// dictionary enumeration, which is not guaranteed to match insertion.
     /// </summary>
-    private void SetDefualtSelectLevel()
+    private void SetDefaultSelectLevel()
     {
         foreach (LevelData levelData in _dicLevelDatas.Values)
         {
@@ -315,7 +315,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
         MapPoint mapPoint = GetMapPoint(CurSelectLevelData.LevelContent.MapPointId);
         BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.LocateToMapPoint(mapPoint);
     }
-    private void DefualtShowInfo()
+    private void DefaultShowInfo()
     {
         InitLocateCameraPos();
         _selectGunSubDialog.ShowInfoByLevel(CurSelectLevelData.LevelContent);

@@ -122,7 +122,7 @@ public class SettleDialog : BaseDialog<SettleDialog>
             _btnVideo.gameObject.SetActive(false);
         }
     }
-    private void ShowDoubleBounsEffect()
+    private void ShowDoubleBonusEffect()
     {
         _anim.Play(ANIM_IN);
         // Shows twice the drop; the extra coins are added separately in the video callback, not
@@ -185,7 +185,7 @@ public class SettleDialog : BaseDialog<SettleDialog>
             YunBuSdkManager.Instance.PlayYunBuVideo(1, "level", (result) =>
             {
                 SaveDataManager.Instance.AddMoney(_levelContent.DropMoney);
-                ShowDoubleBounsEffect();
+                ShowDoubleBonusEffect();
             });
         }
     }

@@ -27,7 +27,7 @@ public class UIContent
     }
 
     private static UIContent _instance = null;
-    private static readonly object lylock = new object();
+    private static readonly object _instanceLock = new object();
 
     /// <summary>
     /// Double-checked lock: the outer check skips locking after creation, the inner check stops two
@@ -39,7 +39,7 @@ public class UIContent
         {
             if (_instance == null)
             {
-                lock (lylock)
+                lock (_instanceLock)
                 {
                     if (_instance == null)
                     {

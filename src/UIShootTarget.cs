@@ -12,16 +12,16 @@ public class UiShootTarget : MonoBehaviour
     /// </summary>
     public static UiShootTarget BuidBind(GameObject obj)
     {
-        UiShootTarget scrpit = obj.GetComponent<UiShootTarget>();
+        UiShootTarget script = obj.GetComponent<UiShootTarget>();
 
-        if (scrpit != null)
+        if (script != null)
         {
-            return scrpit;
+            return script;
         }
-        scrpit = obj.AddComponent<UiShootTarget>();
-        scrpit.Init();
+        script = obj.AddComponent<UiShootTarget>();
+        script.Init();
 
-        return scrpit;
+        return script;
     }
 
     private const float MAX_RAY_DIS = 1000f;
@@ -137,7 +137,7 @@ public class UiShootTarget : MonoBehaviour
                 bool canDestroy = collider.AnimalAi.IsLevelTarget;
                 if (canDestroy)
                 {
-                    ShowtTouchTargetEffect();
+                    ShowTouchTargetEffect();
                 }
             }
             // The animal is cached even when it is not a level target, so it is not checked again
@@ -151,7 +151,7 @@ public class UiShootTarget : MonoBehaviour
         }
     }
 
-    private void ShowtTouchTargetEffect()
+    private void ShowTouchTargetEffect()
     {
         // Stop first so the animation plays again from its start.
         _anim.Stop();

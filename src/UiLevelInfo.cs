@@ -15,10 +15,10 @@ public class UiLevelInfo
     Text _txtSummary;
     Text _txtWarn;
     Text _txtPlayerLv;
-    Text _txtDetiled;
+    Text _txtDetailed;
     Text _txtAwardTitle;
     Text _txtDropMoneyTitle;
-    Text _txtDropMoeny;
+    Text _txtDropMoney;
     Text _txtExpTitle;
     Text _txtExp;
 
@@ -51,11 +51,11 @@ public class UiLevelInfo
         _txtSummary = _root.Find("TxtLevelInfo1").GetComponent<Text>();
         _txtWarn = _root.Find("TxtLevelInfo2").GetComponent<Text>();
         _txtPlayerLv = _root.Find("TxtPlayerLv").GetComponent<Text>();
-        _txtDetiled = _root.Find("TxtTips").GetComponent<Text>();
+        _txtDetailed = _root.Find("TxtTips").GetComponent<Text>();
         _txtAwardTitle = _root.Find("TxtAward").GetComponent<Text>();
 
         _txtDropMoneyTitle = _root.Find("TxtMoney").GetComponent<Text>();
-        _txtDropMoeny = _root.Find("TxtMoney/TxtNumber").GetComponent<Text>();
+        _txtDropMoney = _root.Find("TxtMoney/TxtNumber").GetComponent<Text>();
         _txtExpTitle = _root.Find("TxtExp").GetComponent<Text>();
         _txtExp = _root.Find("TxtExp/TxtNumber").GetComponent<Text>();
 
@@ -121,10 +121,10 @@ public class UiLevelInfo
             _txtPlayerLv.gameObject.SetActive(false);
         }
 
-        _txtDetiled.text = LanguageManager.Instance.GetValue(_levelContent.Detailed);
+        _txtDetailed.text = LanguageManager.Instance.GetValue(_levelContent.Detailed);
 
         _txtDropMoneyTitle.text = LanguageManager.Instance.GetValue(1010003);
-        _txtDropMoeny.text = _levelContent.DropMoney.ToString();
+        _txtDropMoney.text = _levelContent.DropMoney.ToString();
 
         _txtExpTitle.text = LanguageManager.Instance.GetValue(1010004);
         _txtExp.text = _levelContent.Exp.ToString();

@@ -13,7 +13,7 @@ public class UiLockInfoBar
     Text _txtPrice;
     Text _txtParts;
     GameObject _priceInfo;
-    GameObject _PartsInfo;
+    GameObject _partsInfo;
     CanvasGroup _canvasGroup;
 
     public UiLockInfoBar(Transform root)
@@ -30,7 +30,7 @@ public class UiLockInfoBar
         _txtPrice = _root.Find("UnlockedList/TxtPrice").GetComponent<Text>();
         _txtParts = _root.Find("UnlockedList/TxtParts").GetComponent<Text>();
         _priceInfo = _root.Find("UnlockedList/TxtPrice").gameObject;
-        _PartsInfo = _root.Find("UnlockedList/TxtParts").gameObject;
+        _partsInfo = _root.Find("UnlockedList/TxtParts").gameObject;
         _canvasGroup = _root.GetComponent<CanvasGroup>();
     }
 
@@ -132,7 +132,7 @@ public class UiLockInfoBar
 
         if (parts == 0)
         {
-            _PartsInfo.SetActive(false);
+            _partsInfo.SetActive(false);
         }
         else
         {
@@ -145,7 +145,7 @@ public class UiLockInfoBar
                 _txtParts.color = Color.red;
             }
 
-            _PartsInfo.SetActive(true);
+            _partsInfo.SetActive(true);
             _txtParts.text = parts.ToString();
         }
     }

@@ -12,17 +12,17 @@ public class UiRoomModelShow : MonoBehaviour
     /// </summary>
     public static UiRoomModelShow BuildBind(GameObject obj)
     {
-        UiRoomModelShow scrpit = obj.GetComponent<UiRoomModelShow>();
+        UiRoomModelShow script = obj.GetComponent<UiRoomModelShow>();
 
-        if (scrpit != null)
+        if (script != null)
         {
-            return scrpit;
+            return script;
         }
-        scrpit = obj.AddComponent<UiRoomModelShow>();
+        script = obj.AddComponent<UiRoomModelShow>();
         // Init ends with AfterHide, so a freshly bound view starts hidden with its camera off.
-        scrpit.Init();
+        script.Init();
 
-        return scrpit;
+        return script;
 
     }
 
@@ -36,8 +36,8 @@ public class UiRoomModelShow : MonoBehaviour
     private Transform _gunModelPos;
     private Camera _camera;
     private ModelLoadingState _loadState;
-    private GameObject _tipsLoding;
-    private ExhibitionType _curExhicitionType;
+    private GameObject _tipsLoading;
+    private ExhibitionType _curExhibitionType;
     private Transform _sightExhibitionCameraPos;
     private Transform _muzzlePartsExhibitionCameraPos;
     private Transform _gunExhibitionCameraPos;
@@ -89,9 +89,9 @@ public class UiRoomModelShow : MonoBehaviour
     [SerializeField] private Vector3 _cameraLookAtPos;
 
 
-    public void SetLoadingTips(GameObject tipsLoding)
+    public void SetLoadingTips(GameObject tipsLoading)
     {
-        _tipsLoding = tipsLoding;
+        _tipsLoading = tipsLoading;
 
         CloseLoadingTips();
     }
@@ -170,16 +170,16 @@ public class UiRoomModelShow : MonoBehaviour
     }
     private void OpenLoadingTip()
     {
-        if (_tipsLoding != null && !_tipsLoding.activeSelf)
+        if (_tipsLoading != null && !_tipsLoading.activeSelf)
         {
-            _tipsLoding.SetActive(true);
+            _tipsLoading.SetActive(true);
         }
     }
     private void CloseLoadingTips()
     {
-        if (_tipsLoding != null && _tipsLoding.activeSelf)
+        if (_tipsLoading != null && _tipsLoading.activeSelf)
         {
-            _tipsLoding.SetActive(false);
+            _tipsLoading.SetActive(false);
         }
     }
 
@@ -189,7 +189,7 @@ public class UiRoomModelShow : MonoBehaviour
     /// </summary>
     public void SetExhibitType(ExhibitionType exhibitionType)
     {
-        _curExhicitionType = exhibitionType;
+        _curExhibitionType = exhibitionType;
     }
 
     private void ResetExhibitionCameraPos()
@@ -202,7 +202,7 @@ public class UiRoomModelShow : MonoBehaviour
 
     private void OpenCameraLerpEffect()
     {
-        switch (_curExhicitionType)
+        switch (_curExhibitionType)
         {
             case ExhibitionType.Gun:
                 _cameraLerpStartPos = _camera.transform.position;

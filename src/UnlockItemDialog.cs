@@ -28,9 +28,9 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
 
 
     //解锁成功后执行的方法
-    private OnBtnClickHandle _unlockSuccseeHandle;
+    private OnBtnClickHandle _unlockSuccessHandle;
     //武器ID。尾罩ID，附加组件ID
-    private int _unlcokId;
+    private int _unlockId;
     //解锁物品类型
     private UnlockItemType _unlockItemType;
 
@@ -50,8 +50,8 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
 
         // The close hook sits at the end of the out clip (time 1), so the dialog hides only after
         // the out animation finishes.
-        AnimationEventLoader anim = AnimationEventLoader.BuildBind(_anim);
-        anim.AddEvent(_anim.GetClip(ANIM_NAME_OUT), 1, Hide);
+        AnimationEventLoader eventLoader = AnimationEventLoader.BuildBind(_anim);
+        eventLoader.AddEvent(_anim.GetClip(ANIM_NAME_OUT), 1, Hide);
     }
     public override void CanvasShowLogic()
     {
@@ -85,8 +85,8 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
             Show();
         }
         // Overwrites any earlier handler; passing null means no callback on success.
-        _unlockSuccseeHandle = unlockSuccessHandle;
-        _unlcokId = gunId;
+        _unlockSuccessHandle = unlockSuccessHandle;
+        _unlockId = gunId;
         _unlockItemType = UnlockItemType.Gun;
         GunContent gunContent = UtilsTools.FindGunContent(gunId);
         _imgIcon.sprite = UtilsTools.LoadSprite(gunContent.ExhibitionIcon);
@@ -100,8 +100,8 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
         {
             Show();
         }
-        _unlockSuccseeHandle = unlockSuccessHandle;
-        _unlcokId = sightId;
+        _unlockSuccessHandle = unlockSuccessHandle;
+        _unlockId = sightId;
         _unlockItemType = UnlockItemType.Sight;
         SightingContent sightingContent = UtilsTools.FindSightingContent(sightId);
         // Scopes and muzzle parts use their fragment item's icon, while guns use their own
@@ -118,8 +118,8 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
         {
             Show();
         }
-        _unlockSuccseeHandle = unlockSuccessHandle;
-        _unlcokId = muzzlePartsId;
+        _unlockSuccessHandle = unlockSuccessHandle;
+        _unlockId = muzzlePartsId;
         _unlockItemType = UnlockItemType.MuzzleParts;
         MuzzlePartsContent muzzlePartsContent = UtilsTools.FindMuzzlePartsContent(muzzlePartsId);
         ItemContent itemContent = UtilsTools.FindItemContent(muzzlePartsContent.FragmentItemId);
@@ -169,19 +169,19 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
     }
     private void InvokeUnlockSuccessHandle()
     {
-        if (_unlockSuccseeHandle != null)
+        if (_unlockSuccessHandle != null)
         {
-            _unlockSuccseeHandle();
+            _unlockSuccessHandle();
         }
     }
     private void UnlockGun()
     {
-        GunData gunData = SaveDataManager.Instance.FindGunData(_unlcokId);
+        GunData gunData = SaveDataManager.Instance.FindGunData(_unlockId);
         // If the item cannot be unlocked nothing happens and the dialog stays open with no
         // message.
         if (gunData.CanUnlock)
         {
-            SaveDataManager.Instance.CostUnlockGun(_unlcokId);
+            SaveDataManager.Instance.CostUnlockGun(_unlockId);
             BaseDialog<InformDialog>.Instance.ShowInformOnly(LanguageManager.Instance.GetValue(1009004), false);
             // Disabled before the callback and hide animation so repeat taps cannot charge twice.
             _btnUnlock.interactable = false;
@@ -191,10 +191,10 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
     }
     private void UnlockSight()
     {
-        SightData sightData = SaveDataManager.Instance.FindSightData(_unlcokId);
+        SightData sightData = SaveDataManager.Instance.FindSightData(_unlockId);
         if (sightData.CanUnlock)
         {
-            SaveDataManager.Instance.CostUnlockSight(_unlcokId);
+            SaveDataManager.Instance.CostUnlockSight(_unlockId);
             BaseDialog<InformDialog>.Instance.ShowInformOnly(LanguageManager.Instance.GetValue(1009004), false);
             _btnUnlock.interactable = false;
             InvokeUnlockSuccessHandle();
@@ -203,10 +203,10 @@ public class UnlockItemDialog : BaseDialog<UnlockItemDialog>
     }
     private void UnlockMuzzle()
     {
-        MuzzlePartsData muzzlePartsData = SaveDataManager.Instance.FindMuzzlePartsData(_unlcokId);
+        MuzzlePartsData muzzlePartsData = SaveDataManager.Instance.FindMuzzlePartsData(_unlockId);
         if (muzzlePartsData.CanUnlock)
         {
-            SaveDataManager.Instance.CostUnlockMuzzleParts(_unlcokId);
+            SaveDataManager.Instance.CostUnlockMuzzleParts(_unlockId);
             BaseDialog<InformDialog>.Instance.ShowInformOnly(LanguageManager.Instance.GetValue(1009004), false);
             _btnUnlock.interactable = false;
             InvokeUnlockSuccessHandle();
