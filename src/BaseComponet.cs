@@ -29,9 +29,9 @@ public abstract class BaseComponet
     {
     }
 
-    public virtual void SetVisble(bool isVisble)
+    public virtual void SetVisible(bool isVisible)
     {
-        _obj.SetActive(isVisble);
+        _obj.SetActive(isVisible);
     }
 
     public virtual void Recycle()

@@ -16,7 +16,7 @@ public abstract class BaseDialog
         get { return _panelTran; }
     }
 
-    public bool IsVisble
+    public bool IsVisible
     {
         get { return _isVisible; }
     }

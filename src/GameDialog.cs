@@ -28,7 +28,7 @@ public class GameDialog : BaseDialog<GameDialog>
         base.Init();
         _frontSight = new UiGunSight(PanelTran.Find("FrontSight"));
         _sighting = new UiGunSight(PanelTran.Find("Sighting"));
-        _uiShootTarget = UiShootTarget.BuidBind(PanelTran.Find("ShootTarget").gameObject);
+        _uiShootTarget = UiShootTarget.BuildBind(PanelTran.Find("ShootTarget").gameObject);
         _txtTitle = PanelTran.Find("TxtTitle").GetComponent<Text>();
         _btnPause = PanelTran.Find("BtnPause").GetComponent<MultiImageButton>();
         _txtBtnPause = PanelTran.Find("BtnPause/TxtBth").GetComponent<Text>();
@@ -41,8 +41,8 @@ public class GameDialog : BaseDialog<GameDialog>
         _txtTitle.text = LanguageManager.Instance.GetValue(BaseSinglton<LevelManager>.Instance.CurLevelContent.TitleId);
         _txtBtnPause.text = LanguageManager.Instance.GetValue(1022001);
         bool isSighting = BaseSinglton<PlayerData>.Instance.CurGunViewType == GunViewType.Sighting;
-        _frontSight.SetVisble(!isSighting);
-        _sighting.SetVisble(isSighting);
+        _frontSight.SetVisible(!isSighting);
+        _sighting.SetVisible(isSighting);
         _uiShootTarget.AfterShow();
     }
 

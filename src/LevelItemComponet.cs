@@ -80,7 +80,7 @@ public class LevelItemComponet : BaseComponet
     /// </summary>
     public void SyncPointPos(bool isInView, Vector3 screenPos)
     {
-        SetVisble(isInView);
+        SetVisible(isInView);
         _comTran.localPosition = new Vector3(screenPos.x - Screen.width / 2f, screenPos.y - Screen.height / 2f, 0);
     }
 
@@ -89,7 +89,7 @@ public class LevelItemComponet : BaseComponet
     /// </summary>
     public void UnUsed()
     {
-        SetVisble(false);
+        SetVisible(false);
     }
 
     public void WhenSelectLevelIdChange()

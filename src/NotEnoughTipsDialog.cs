@@ -125,7 +125,7 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
     {
         // Show runs only when hidden, so calling this again while open just replaces the texts and
         // type.
-        if (!IsVisble)
+        if (!IsVisible)
         {
             Show();
         }
@@ -147,7 +147,7 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
     /// </summary>
     public void ShowEnergyNotEnough()
     {
-        if (!IsVisble)
+        if (!IsVisible)
         {
             Show();
         }
@@ -169,7 +169,7 @@ public class NotEnoughTipsDialog : BaseDialog<NotEnoughTipsDialog>
     /// <param name="onBtnVideoClick">观看视频完成后的回调！</param>
     public void ShowEnergyNotEnoughForEnterLevel(OnBtnClickHandle onBtnVideoClick = default(OnBtnClickHandle))
     {
-        if (!IsVisble)
+        if (!IsVisible)
         {
             Show();
         }

@@ -273,7 +273,7 @@ public class RandomStoreDialog : BaseDialog<RandomStoreDialog>
         for (var i = 0; i < randomList.Count; i++)
         {
             StoreCardItemComponet storeCardItemComponet = new StoreCardItemComponet(UIComType.StoreCardItem, _storeItemContent);
-            storeCardItemComponet.SetVisble(true);
+            storeCardItemComponet.SetVisible(true);
             storeCardItemComponet.SetCom(randomList[i]);
             _listStoreCardItemComponets.Add(storeCardItemComponet) ;
         }

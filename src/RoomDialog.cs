@@ -56,7 +56,7 @@ public class RoomDialog : BaseDialog<RoomDialog>
     public int CurPreviewGunId
     {
         get {
-            return _gunSubDialog.CurPriviewGunId;
+            return _gunSubDialog.CurPreviewGunId;
 		}
     }
 
@@ -250,7 +250,7 @@ public class RoomDialog : BaseDialog<RoomDialog>
         }
 
         // The list selection is updated in both branches.
-        _muzzlePartsSubDialog.PreviewMuzzlePartst(muzzlePartsId);
+        _muzzlePartsSubDialog.PreviewMuzzleParts(muzzlePartsId);
     }
 
     /// <summary>

@@ -9,16 +9,16 @@ public class RoomGunSubDialog : BaseSubDialog
 {
     private Transform _content;
     private List<GunComponet> _listGunComponets = new List<GunComponet>();
-    private int _curPriviewGunId = -1;
+    private int _curPreviewGunId = -1;
 
-    public int CurPriviewGunId
+    public int CurPreviewGunId
     {
-        get { return _curPriviewGunId; }
+        get { return _curPreviewGunId; }
     }
 
     public GunData CurPreviewGunData
     {
-        get { return SaveDataManager.Instance.FindGunData(_curPriviewGunId); }
+        get { return SaveDataManager.Instance.FindGunData(_curPreviewGunId); }
     }
 
     protected override void Init()
@@ -36,15 +36,15 @@ public class RoomGunSubDialog : BaseSubDialog
         foreach (GunContent gunContent in ContentManager.Instance.DicGunContents.Values)
         {
             GunComponet com = new GunComponet(UIComType.GunComponet, _content);
-            com.SetVisble(true);
+            com.SetVisible(true);
             com.SetCom(gunContent.Id);
             _listGunComponets.Add(com);
         }
-        if (_curPriviewGunId == -1)
+        if (_curPreviewGunId == -1)
         {
-            _curPriviewGunId = SaveDataManager.Instance.CurUseGunId;
+            _curPreviewGunId = SaveDataManager.Instance.CurUseGunId;
         }
-        BaseDialog<RoomDialog>.Instance.PreviewGun(_curPriviewGunId);
+        BaseDialog<RoomDialog>.Instance.PreviewGun(_curPreviewGunId);
     }
 
     public override void Hide()
@@ -59,12 +59,12 @@ public class RoomGunSubDialog : BaseSubDialog
 
     public void ResetPreviewId()
     {
-        _curPriviewGunId = -1;
+        _curPreviewGunId = -1;
     }
 
     public void PreviewGun(int gunId)
     {
-        _curPriviewGunId = gunId;
+        _curPreviewGunId = gunId;
         for (int i = 0; i < _listGunComponets.Count; i++)
         {
             _listGunComponets[i].SetSelect(_listGunComponets[i].GunId == gunId);

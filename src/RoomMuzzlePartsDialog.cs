@@ -32,7 +32,7 @@ public class RoomMuzzlePartsDialog : BaseSubDialog
         foreach (MuzzlePartsContent muzzlePartsContent in ContentManager.Instance.DicMuzzlePartsContents.Values)
         {
             MuzzlePartsComponet com = new MuzzlePartsComponet(UIComType.MuzzlePartsComponet, _content);
-            com.SetVisble(true);
+            com.SetVisible(true);
             com.SetCom(muzzlePartsContent.Id);
             _listMuzzlePartsComponets.Add(com);
         }
@@ -51,7 +51,7 @@ public class RoomMuzzlePartsDialog : BaseSubDialog
         _listMuzzlePartsComponets.Clear();
     }
 
-    public void PreviewMuzzlePartst(int muzzlePartsId)
+    public void PreviewMuzzleParts(int muzzlePartsId)
     {
         _curPreviewMuzzlePartsId = muzzlePartsId;
         for (int i = 0; i < _listMuzzlePartsComponets.Count; i++)

@@ -32,7 +32,7 @@ public class RoomSightSubDialog : BaseSubDialog
         foreach (SightingContent sightingContent in ContentManager.Instance.DicSightingContents.Values)
         {
             SightComponet com = new SightComponet(UIComType.SightComponet, _content);
-            com.SetVisble(true);
+            com.SetVisible(true);
             com.SetCom(sightingContent.Id);
             _listSightComponets.Add(com);
         }

@@ -43,7 +43,7 @@ public class SelectGunSubDialog : BaseSubDialog
         {
             GunType gunType = unlockGunList[i].GetGunContent().GunType;
             GunSelectItem item = new GunSelectItem(UIComType.GunSelectItem, _itemContent);
-            item.SetVisble(true);
+            item.SetVisible(true);
             item.SetCom(unlockGunList[i].GunId, !astrict.HaveAstrict || astrict.ListGunType.Contains(gunType));
             _listItems.Add(item);
         }

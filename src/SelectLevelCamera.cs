@@ -24,7 +24,7 @@ public class SelectLevelCamera
         _camera.orthographic = true;
         _camera.orthographicSize = VIEW_SIZE;
         CloseRender();
-        SetVisble(false);
+        SetVisible(false);
     }
 
     public Camera Camera
@@ -42,9 +42,9 @@ public class SelectLevelCamera
         _camera.enabled = false;
     }
 
-    public void SetVisble(bool isVisble)
+    public void SetVisible(bool isVisible)
     {
-        _camera.gameObject.SetActive(isVisble);
+        _camera.gameObject.SetActive(isVisible);
     }
 
     /// <summary>

@@ -101,7 +101,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
         _dicLevelDatas.Clear();
         _levelItemHadPlayIn = false;
         BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.OpenRender();
-        BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.SetVisble(true);
+        BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.SetVisible(true);
         BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.OnMoveEvent += OnCameraMove;
         _uiBtnDragSelectLevel.OnAfterShow();
         List<LevelData> levelDatas = SaveDataManager.Instance.GetLevelDataList();
@@ -123,7 +123,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
                 // First pass creates fresh items rather than taking from the pool; RecycleCom
                 // empties both the dictionary and the pool.
                 LevelItemComponet com = new LevelItemComponet(UIComType.LevelItem, _levelItemContent);
-                com.SetVisble(true);
+                com.SetVisible(true);
                 com.SetCom(_listMapPos[i], FindLevelDataByMapPoint(_listMapPos[i].PointId));
                 _dicLevelItemCom.Add(_listMapPos[i].PointId, com);
             }
@@ -144,7 +144,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
         SaveDataManager.Instance.OnEnergyValueChangeEvent -= RefreshEnergyInfo;
         TimerManager.Instance.UpdateEvent -= Update;
         BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.CloseRender();
-        BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.SetVisble(false);
+        BaseSinglton<CameraManageer>.Instance.CameraSelectLevel.SetVisible(false);
     }
     public override void RecycleCom()
     {
@@ -230,7 +230,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
                 if (!_dicLevelItemCom.TryGetValue(_listMapPos[i].PointId, out com))
                 {
                     com = GetLevelCom();
-                    com.SetVisble(true);
+                    com.SetVisible(true);
                     com.SetCom(_listMapPos[i], FindLevelDataByMapPoint(_listMapPos[i].PointId));
                     _dicLevelItemCom.Add(_listMapPos[i].PointId, com);
                 }
@@ -244,7 +244,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
                 LevelItemComponet com;
                 if (_dicLevelItemCom.TryGetValue(_listMapPos[i].PointId, out com))
                 {
-                    RecyleUnUsedCom(com);
+                    RecycleUnUsedCom(com);
                 }
             }
         }
@@ -268,7 +268,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
             return com;
         }
     }
-    public void RecyleUnUsedCom(LevelItemComponet com)
+    public void RecycleUnUsedCom(LevelItemComponet com)
     {
         // Removes by the item's own point id, so it must still hold the map point it was set with.
         _dicLevelItemCom.Remove(com.MapPoint.PointId);

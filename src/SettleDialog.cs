@@ -88,12 +88,12 @@ public class SettleDialog : BaseDialog<SettleDialog>
     public override void AfterHide()
     {
         base.AfterHide();
-        _uiActivenessFullTips.AfteHide();
+        _uiActivenessFullTips.AfterHide();
         SaveDataManager.Instance.OnActivenessFullEvent -= OnFullActivenessFull;
     }
     public void ShowSettleInfo(int levelId)
     {
-        if (!IsVisble)
+        if (!IsVisible)
         {
             Show();
         }
@@ -156,7 +156,7 @@ public class SettleDialog : BaseDialog<SettleDialog>
     {
         if (_fullTipsTimes <= 0)
         {
-            _uiActivenessFullTips.PlayerEffect(SaveDataManager.Instance.GetActivenessPercent());
+            _uiActivenessFullTips.PlayEffect(SaveDataManager.Instance.GetActivenessPercent());
         }
         if (_fullTipsTimes > 0)
         {

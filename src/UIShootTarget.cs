@@ -10,7 +10,7 @@ public class UiShootTarget : MonoBehaviour
     /// <summary>
     /// Init runs only when the component is first added, so binding twice keeps the cached state.
     /// </summary>
-    public static UiShootTarget BuidBind(GameObject obj)
+    public static UiShootTarget BuildBind(GameObject obj)
     {
         UiShootTarget script = obj.GetComponent<UiShootTarget>();
 
@@ -82,13 +82,13 @@ public class UiShootTarget : MonoBehaviour
             switch (BaseSinglton<PlayerData>.Instance.CurGunViewType)
             {
                 case GunViewType.FrontSight:
-                    if (BaseDialog<GameDialog>.Instance.FrontSight.SightIsVisble)
+                    if (BaseDialog<GameDialog>.Instance.FrontSight.SightIsVisible)
                     {
                         RefreshHitTarget(BaseDialog<GameDialog>.Instance.FrontSight.ShootCenterScreenPos);
                     }
                     break;
                 case GunViewType.Sighting:
-                    if (BaseDialog<GameDialog>.Instance.Sighting.SightIsVisble)
+                    if (BaseDialog<GameDialog>.Instance.Sighting.SightIsVisible)
                     {
                         RefreshHitTarget(BaseDialog<GameDialog>.Instance.Sighting.ShootCenterScreenPos);
                     }

@@ -24,11 +24,11 @@ public class UiActivityInfo
         _txtTitle.text = LanguageManager.Instance.GetValue(1012005);
         _bar.SetFillAmount(0);
         _barTips.AfterShow();
-        _barTips.PlayerEffect(SaveDataManager.Instance.GetActivenessPercent());
+        _barTips.PlayEffect(SaveDataManager.Instance.GetActivenessPercent());
     }
 
     public void AfterHide()
     {
-        _barTips.AfteHide();
+        _barTips.AfterHide();
     }
 }

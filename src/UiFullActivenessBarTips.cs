@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Moves the activeness bar over a short time; a full move plays the tip animation and then calls
-/// back. AfterShow and AfteHide must come in pairs, like the dialog's.
+/// back. AfterShow and AfterHide must come in pairs, like the dialog's.
 /// </summary>
 public class UiFullActivenessBarTips
 {
@@ -29,7 +29,7 @@ public class UiFullActivenessBarTips
         TimerManager.Instance.UpdateEvent += Update;
     }
 
-    public void AfteHide()
+    public void AfterHide()
     {
         TimerManager.Instance.UpdateEvent -= Update;
         _isMoving = false;
@@ -43,7 +43,7 @@ public class UiFullActivenessBarTips
     /// <summary>
     /// 进度条从当前位置移动到 percent
     /// </summary>
-    public void PlayerEffect(float percent)
+    public void PlayEffect(float percent)
     {
         _onFullHandle = null;
         MoveTo(percent);

@@ -32,7 +32,7 @@ public class UiGunExhibition
         }
     }
 
-    public Transform SightpPos
+    public Transform SightPos
     {
         get { return _sightPos; }
     }
@@ -48,8 +48,8 @@ public class UiGunExhibition
     /// </summary>
     public void AsyncLoadGun(int gunId, bool haveSight, bool haveMuzzleParts, int sightId, int muzzlePartsId)
     {
-        _sightExhibition.Recyle();
-        _muzzlePartsExhibition.Recyle();
+        _sightExhibition.Recycle();
+        _muzzlePartsExhibition.Recycle();
 
         _haveSight = haveSight;
         _haveMuzzleParts = haveMuzzleParts;
@@ -85,7 +85,7 @@ public class UiGunExhibition
     /// <summary>
     /// Call once AllReady: the gun goes under the position, the wanted parts onto its anchors.
     /// </summary>
-    public void CombinDisplay(Transform gunModelPos)
+    public void CombineDisplay(Transform gunModelPos)
     {
         _gunClone.transform.SetParent(gunModelPos);
         _gunClone.transform.localPosition = Vector3.zero;

@@ -12,7 +12,7 @@ public class UiGunSight
         _root = root;
     }
 
-    public bool SightIsVisble
+    public bool SightIsVisible
     {
         get { return _root.gameObject.activeInHierarchy; }
     }
@@ -30,8 +30,8 @@ public class UiGunSight
         }
     }
 
-    public void SetVisble(bool isVisble)
+    public void SetVisible(bool isVisible)
     {
-        _root.gameObject.SetActive(isVisble);
+        _root.gameObject.SetActive(isVisible);
     }
 }

@@ -154,7 +154,7 @@ public class UiMuzzlePartsExhibition
     /// <summary>
     /// Returns every clone to the hidden pool but keeps them cached for reuse.
     /// </summary>
-    public void Recyle()
+    public void Recycle()
     {
         foreach (GameObject item in _dicMuzzlePartsClone.Values)
         {

@@ -121,9 +121,9 @@ public class UiRoomModelShow : MonoBehaviour
                 OpenLoadingTip();
                 if (_gunExhibition.AllReady)
                 {
-                    // The state moves to IsDone before the lerp starts, so CombinDisplay and the
+                    // The state moves to IsDone before the lerp starts, so CombineDisplay and the
                     // camera move run once per ShowModel.
-                    _gunExhibition.CombinDisplay(_gunModelPos);
+                    _gunExhibition.CombineDisplay(_gunModelPos);
                     _loadState = ModelLoadingState.IsDone;
                     CloseLoadingTips();
                     OpenCameraLerpEffect();
@@ -228,10 +228,10 @@ public class UiRoomModelShow : MonoBehaviour
                 _cameraLerpStartPos = _camera.transform.position;
                 _cameraLerpEndPos = _sightExhibitionCameraPos.position;
                 _cameraLerpStartRotation = _camera.transform.rotation;
-                _cameraLerpEndRotation = Quaternion.LookRotation((_gunExhibition.SightpPos.position - _camera.transform.position).normalized);
+                _cameraLerpEndRotation = Quaternion.LookRotation((_gunExhibition.SightPos.position - _camera.transform.position).normalized);
                 _cameraLerpStartViewSize = _camera.orthographicSize;
                 _cameraLerpEndViewSize = SIGHT_EXHIBITION_VIEW_SIZE;
-                _cameraLookAtPos = _gunExhibition.SightpPos.position;
+                _cameraLookAtPos = _gunExhibition.SightPos.position;
                 break;
         }
 

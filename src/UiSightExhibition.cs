@@ -110,7 +110,7 @@ public class UiSightExhibition
     /// <summary>
     /// Hides and re-parents clones but keeps them cached, unlike ClearAllCloneAndInfo.
     /// </summary>
-    public void Recyle()
+    public void Recycle()
     {
         foreach (var item in _dicSightClone.Values)
         {

@@ -12,22 +12,22 @@ public class FrameworkTests
     public void MainMenuButtonsOpenTheirDialogs()
     {
         TestGame.Start();
-        Assert.True(MainMenuDialog.Instance.IsVisble);
+        Assert.True(MainMenuDialog.Instance.IsVisible);
         TestGame.Click("MainMenuPanel/BtnStart");
-        Assert.True(SelectLevelDialog.Instance.IsVisble);
-        Assert.False(MainMenuDialog.Instance.IsVisble);
+        Assert.True(SelectLevelDialog.Instance.IsVisible);
+        Assert.False(MainMenuDialog.Instance.IsVisible);
         TestGame.Click("SelectLevelPanel/TopMenu/BtnBack");
-        Assert.True(MainMenuDialog.Instance.IsVisble);
+        Assert.True(MainMenuDialog.Instance.IsVisible);
 
         TestGame.Click("MainMenuPanel/BtnRoom");
-        Assert.True(RoomDialog.Instance.IsVisble);
+        Assert.True(RoomDialog.Instance.IsVisible);
         TestGame.Start();
         TestGame.Click("MainMenuPanel/BtnStore");
-        Assert.True(RandomStoreDialog.Instance.IsVisble);
+        Assert.True(RandomStoreDialog.Instance.IsVisible);
         TestGame.Start();
         TestGame.Click("MainMenuPanel/BtnOptions");
-        Assert.True(OptionDialog.Instance.IsVisble);
-        Assert.True(MainMenuDialog.Instance.IsVisble);
+        Assert.True(OptionDialog.Instance.IsVisible);
+        Assert.True(MainMenuDialog.Instance.IsVisible);
     }
 
     private static int StoreCardsUnderCanvas()
@@ -76,7 +76,7 @@ public class FrameworkTests
         TestGame.Click(MUSIC);
         TestGame.Click(OPTION + "BthClose");
         TestGame.Wait(1);
-        Assert.False(OptionDialog.Instance.IsVisble);
+        Assert.False(OptionDialog.Instance.IsVisible);
         Assert.Equal(LanguageType.Chinese, LanguageManager.Instance.CurLanguageType);
         Assert.True(PlayerPrefsTools.MusicSwitchIsOn);
 
@@ -109,10 +109,10 @@ public class FrameworkTests
         int sure = 0;
         MakeSureDialog.Instance.ShowTips("?", () => { sure++; });
         TestGame.Click("MakeSureWindowPanel/Window/BthClose");
-        Assert.False(MakeSureDialog.Instance.IsVisble);
+        Assert.False(MakeSureDialog.Instance.IsVisible);
         MakeSureDialog.Instance.ShowTips("?", () => { sure++; });
         TestGame.Click("MakeSureWindowPanel/Window/BtnSure");
-        Assert.False(MakeSureDialog.Instance.IsVisble);
+        Assert.False(MakeSureDialog.Instance.IsVisible);
         Assert.Equal(1, sure);
     }
 }

@@ -53,7 +53,7 @@ public class LevelTests
             Assert.False(TestGame.Interactable(ITEMS + "4003"));
             Assert.True(SelectLevelDialog.Instance.LevelItemHadPlayIn);
             TestGame.Click("SelectLevelPanel/TopMenu/BtnBack");
-            Assert.True(MainMenuDialog.Instance.IsVisble);
+            Assert.True(MainMenuDialog.Instance.IsVisible);
         }
     }
 
@@ -98,7 +98,7 @@ public class LevelTests
     {
         EnterFirstLevel();
         Assert.Equal(4, SaveDataManager.Instance.Energy);
-        Assert.True(GameDialog.Instance.IsVisble && !SelectLevelDialog.Instance.IsVisble);
+        Assert.True(GameDialog.Instance.IsVisible && !SelectLevelDialog.Instance.IsVisible);
         Assert.True(TestGame.Active("GamePanel/FrontSight") && !TestGame.Active("GamePanel/Sighting"));
 
         // Twice: the video button of a later tips dialog works again.
@@ -109,10 +109,10 @@ public class LevelTests
             SaveDataManager.Instance.EquipSight(1001, 2001);
             OpenSelectLevel();
             TestGame.Click(INFO + "ButtonList/BtnStart");
-            Assert.True(NotEnoughTipsDialog.Instance.IsVisble && !GameDialog.Instance.IsVisble);
+            Assert.True(NotEnoughTipsDialog.Instance.IsVisible && !GameDialog.Instance.IsVisible);
             TestGame.Click("NotEnoughTipsWindowPanel/Window/BtnVideo");
             TestGame.Wait(1);
-            Assert.True(GameDialog.Instance.IsVisble && !NotEnoughTipsDialog.Instance.IsVisble);
+            Assert.True(GameDialog.Instance.IsVisible && !NotEnoughTipsDialog.Instance.IsVisible);
             Assert.Equal(0, SaveDataManager.Instance.Energy);
             Assert.True(TestGame.Active("GamePanel/Sighting") && !TestGame.Active("GamePanel/FrontSight"));
         }
@@ -123,11 +123,11 @@ public class LevelTests
     {
         EnterFirstLevel();
         TestGame.Click("GamePanel/BtnPause");
-        Assert.True(PauseDialog.Instance.IsVisble);
+        Assert.True(PauseDialog.Instance.IsVisible);
         Assert.Equal(0, Time.timeScale);
         TestGame.Click(PAUSE + "BtnNext");
         TestGame.Wait(1);
-        Assert.False(PauseDialog.Instance.IsVisble);
+        Assert.False(PauseDialog.Instance.IsVisible);
         Assert.Equal(1, Time.timeScale);
 
         int times;
@@ -138,7 +138,7 @@ public class LevelTests
             Assert.Contains(left.ToString(), TestGame.Txt("MakeSureWindowPanel/Window/Content/TxtInfo"));
             TestGame.Click(SURE);
             TestGame.Wait(1);
-            Assert.True(GameDialog.Instance.IsVisble && !PauseDialog.Instance.IsVisble);
+            Assert.True(GameDialog.Instance.IsVisible && !PauseDialog.Instance.IsVisible);
             LevelManager.Instance.CanRestartLevel(out times);
             Assert.Equal(left - 1, times);
         }
@@ -148,7 +148,7 @@ public class LevelTests
         TestGame.Click(PAUSE + "BtnExit");
         TestGame.Click(SURE);
         TestGame.Wait(1);
-        Assert.True(MainMenuDialog.Instance.IsVisble && !GameDialog.Instance.IsVisble);
+        Assert.True(MainMenuDialog.Instance.IsVisible && !GameDialog.Instance.IsVisible);
         Assert.Equal(1, Time.timeScale);
     }
 

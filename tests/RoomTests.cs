@@ -74,7 +74,7 @@ public class RoomTests
         TestGame.Click(ROOM + "ItemType/Sight");
         TestGame.Wait(0.5f);
 
-        Assert.True(BaseDialog<InformDialog>.Instance.IsVisble);
+        Assert.True(BaseDialog<InformDialog>.Instance.IsVisible);
         Assert.Equal(LanguageManager.Instance.GetValue(1007049), TestGame.Txt("InformDialog/Window/TxtInfo"));
         Assert.Equal("", TestGame.Txt(ROOM + "ItemInfo/TxtPartsName"));
         Assert.True(TestGame.Active(SIGHTS + "2001/StateSelect"));
@@ -100,7 +100,7 @@ public class RoomTests
 
         // Reopened, the room loads every model again: the tip shows until the gun and its sight are in.
         TestGame.Click("RoomPanel/TopMenu/BtnBack");
-        Assert.False(BaseDialog<RoomDialog>.Instance.IsVisble);
+        Assert.False(BaseDialog<RoomDialog>.Instance.IsVisible);
         TestGame.Click("MainMenuPanel/BtnRoom");
         bool tipSeen = TestGame.Active(ROOM + "RawImgModel/StateLoading");
         TestGame.Wait(0.5f);
@@ -117,8 +117,8 @@ public class RoomTests
     {
         OpenRoom();
         TestGame.Click(BTNS + "BtnStore");
-        Assert.False(BaseDialog<RoomDialog>.Instance.IsVisble);
-        Assert.True(BaseDialog<RechargeDialog>.Instance.IsVisble);
+        Assert.False(BaseDialog<RoomDialog>.Instance.IsVisible);
+        Assert.True(BaseDialog<RechargeDialog>.Instance.IsVisible);
         string energyBtn = "RechargeWindowPanel/Window/Content/EnergyRecharge/RechargeItemList/EnergyVideoGetItem/BtnVideo";
         Assert.False(TestGame.Find(energyBtn).GetComponent<Button>().interactable);
 
@@ -132,6 +132,6 @@ public class RoomTests
         SaveDataManager.Instance.FindItemData(3001002).Count += 1;
         TestGame.Click("MainMenuPanel/BtnRoom");
         TestGame.Click(BTNS + "BtnStore");
-        Assert.True(BaseDialog<LootBoxDialog>.Instance.IsVisble);
+        Assert.True(BaseDialog<LootBoxDialog>.Instance.IsVisible);
     }
 }

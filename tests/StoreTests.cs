@@ -53,10 +53,10 @@ public class StoreTests
         RandomStoreItemData offer = Offers[0];
         int count = SaveDataManager.Instance.FindItemData(offer.ItemId).Count;
         StandInPlayer.Click(Card(0).Find("BtnBuy"));
-        Assert.True(BuyItemCheckDialog.Instance.IsVisble);
+        Assert.True(BuyItemCheckDialog.Instance.IsVisible);
         TestGame.Click("BuyItemWindowPanel/Window/BtnBuy");
         TestGame.Wait(1);
-        Assert.False(BuyItemCheckDialog.Instance.IsVisble);
+        Assert.False(BuyItemCheckDialog.Instance.IsVisible);
         Assert.Equal(1000 - offer.Price, SaveDataManager.Instance.Money);
         Assert.Equal(count + offer.Count, SaveDataManager.Instance.FindItemData(offer.ItemId).Count);
         Assert.True(offer.Sold);
@@ -83,13 +83,13 @@ public class StoreTests
         OpenStore(100);
         RandomStoreItemData first = Offers[0];
         TestGame.Click(STORE + "Tips/BtnList/BtnPay");
-        Assert.True(NotEnoughTipsDialog.Instance.IsVisble);
+        Assert.True(NotEnoughTipsDialog.Instance.IsVisible);
         Assert.Same(first, Offers[0]);
         NotEnoughTipsDialog.Instance.Hide();
 
         StandInPlayer.Click(Card(0).Find("BtnBuy"));
         TestGame.Click("BuyItemWindowPanel/Window/BtnBuy");
-        Assert.True(NotEnoughTipsDialog.Instance.IsVisble);
+        Assert.True(NotEnoughTipsDialog.Instance.IsVisible);
         Assert.Equal(100, SaveDataManager.Instance.Money);
         Assert.False(first.Sold);
         AssertCardsShowOffers();
