@@ -38,7 +38,6 @@ public class UiRoomInteractiveBtnInfo
     public MultiImageButton BtnStore { get { return _btnStore; } }
     public MultiImageButton BtnEquip { get { return _btnEquip; } }
     public Text TxtBtnStore { get { return _txtBtnStore; } }
-    public MultiImageButton BtnStore1 { get { return _btnStore; } }
 
     void Init()
     {
