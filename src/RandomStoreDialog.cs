@@ -172,7 +172,7 @@ public class RandomStoreDialog : BaseDialog<RandomStoreDialog>
 
         // The value is re-read each frame, so the countdown follows any change SaveDataManager
         // makes to the reset time.
-        float remainTime = (float)NextRefreshTime;
+        float remainTime = NextRefreshTime;
 
         int hour = 0;
         int minute = 0;
