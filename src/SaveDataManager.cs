@@ -16,7 +16,7 @@ public class SaveDataManager : BaseSinglton<SaveDataManager>
     private const string SAVE_FILE_NAME = "SaveData.json";
 
     /// <summary> 体力上限，SelectLevelDialog 显示为 x/5 </summary>
-    private const int MAX_ENERGY = 5;
+    public const int MAX_ENERGY = 5;
     /// <summary> 每恢复一点体力的秒数 </summary>
     private const int ENERGY_RECOVERY_SECONDS = 600;
     private const int EXP_PER_PLAYER_LV = 100;

@@ -192,7 +192,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
     private void RefreshEnergyInfo()
     {
         // Shown as current energy over a fixed cap of 5.
-        _txtBtnEnergy.text = LanguageManager.Instance.GetValueToFormat(1000001, SaveDataManager.Instance.Energy.ToString(), 5.ToString());
+        _txtBtnEnergy.text = LanguageManager.Instance.GetValueToFormat(1000001, SaveDataManager.Instance.Energy.ToString(), SaveDataManager.MAX_ENERGY.ToString());
     }
     private void SyncEnergyRecoveryTime()
     {

@@ -92,14 +92,14 @@ public class UiMuzzlePartsExhibition
 
     
     /// <summary>
-    /// New clones start hidden in the pool and are moved to layer 12 before caching. The entry in
-    /// _dicLoadStates stays after completion, so the path is never loaded a second time.
+    /// New clones start hidden in the pool and are moved to the UI model layer before caching. The
+    /// entry in _dicLoadStates stays after completion, so the path is never loaded a second time.
     /// </summary>
     void OnAsyncLoadInstantiateComplete(GameObject clone , string prefabPath)
     {
         clone.SetActive(false);
         clone.transform.SetParent(_clonePool);
-        UtilsTools.SetLayer(clone, 12);
+        UtilsTools.SetLayer(clone, (int)GameLayer.UIModel);
         _dicMuzzlePartsClone.Add(prefabPath, clone);
     }
 
