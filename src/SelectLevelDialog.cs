@@ -161,7 +161,6 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
         {
             LevelItemComponet com = _unUsedPool.Pop();
             com.Recycle();
-            com = null;
         }
     }
     protected override void OnBtnClick(Button btn)
@@ -264,8 +263,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
         }
         else
         {
-            LevelItemComponet com = new LevelItemComponet(UIComType.LevelItem, _levelItemContent);
-            return com;
+            return new LevelItemComponet(UIComType.LevelItem, _levelItemContent);
         }
     }
     public void RecycleUnUsedCom(LevelItemComponet com)
@@ -288,8 +286,7 @@ public class SelectLevelDialog : BaseDialog<SelectLevelDialog>
     }
     private void ShowLevelInfo(LevelData levelData)
     {
-        LevelContent content = levelData.LevelContent;
-        _uiLevelInfo.ShowInfo(content);
+        _uiLevelInfo.ShowInfo(levelData.LevelContent);
     }
     /// <summary>
     /// Picks the first unlocked, unfinished level; otherwise the first entry. Order follows

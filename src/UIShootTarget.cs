@@ -134,8 +134,7 @@ public class UiShootTarget : MonoBehaviour
             PartsCollider collider = target.GetComponent<PartsCollider>();
             if (collider != null)
             {
-                bool canDestroy = collider.AnimalAi.IsLevelTarget;
-                if (canDestroy)
+                if (collider.AnimalAi.IsLevelTarget)
                 {
                     ShowTouchTargetEffect();
                 }
