@@ -58,8 +58,8 @@ public class UIContent
         _uiCameraPath = "UIDialog/UICamera";
         _eventSystemPath = "UIDialog/EventSystem";
 
-        // Each path must be registered before CreateDialog, which probably reads it through
-        // GetDialogPath; move both lines together.
+        // Each path must be registered before CreateDialog, which reads it through GetDialogPath;
+        // move both lines together.
         AddDialogPath(UIDialogType.Curtain, "UIDialog/CurtainDialog");
         BaseDialog<CurtainDialog>.Instance.CreateDialog(UIDialogType.Curtain);
         UIManager.Instance.AddDialogToDic(BaseDialog<CurtainDialog>.Instance);
